@@ -1,0 +1,54 @@
+using System;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
+using System.ServiceModel.Channels;
+using Encryption;
+
+namespace ManagementServer.Common
+{
+    /// <summary>
+    /// The inspector is static, so every behavior instance shares the credentials of the most
+    /// recent constructor call.
+    /// </summary>
+    public class ClientCultureInfoBehavior : IEndpointBehavior
+    {
+        private static ClientCultureInfoInspector inspector;
+        private string Username { get; set; }
+        private string Password { get; set; }
+
+        public ClientCultureInfoBehavior(string username, string password)
+        {
+            Username = username;
+            Password = password;
+            // Only the encrypted password is handed to the inspector and sent in the headers.
+            var encryptedPassword = EncryptionUtility.Encrypt(Password);
+            if (inspector == null)
+            {
+                inspector = new ClientCultureInfoInspector(Username, encryptedPassword);
+            }
+            else
+            {
+                inspector.UpdateCredentials(Username, encryptedPassword);
+            }
+        }
+
+        public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
+        {
+        }
+
+        public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime)
+        {
+            clientRuntime.MessageInspectors.Add(inspector);
+        }
+
+        public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
+        {
+            // Client-only behavior; attaching it to a service endpoint throws.
+            throw new NotImplementedException("Behavior not available for dispatcher!");
+        }
+
+        public void Validate(ServiceEndpoint endpoint)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace ManagementServer.Common
+{
+    /// <summary>
+    /// These strings are compared as text, so the exact spelling and spaces must be kept.
+    /// </summary>
+    public class DeviceStatusType
+    {
+        public static readonly string Success = "Success";
+        public static readonly string Warning = "Warning";
+        public static readonly string Failure = "Failure";
+        public static readonly string AddDeviceFailed = "Add Device Failed";
+        public static readonly string UpdateDeviceFailed = "Update Device Failed";
+        public static readonly string AddDevicePending = "Add Device Pending";
+        public static readonly string UpdateDevicePending = "Update Device Pending";
+        public static readonly string DeleteDevicePending = "Delete Device Pending";
+    }
+}

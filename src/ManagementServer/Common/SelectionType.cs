@@ -1,0 +1,10 @@
+namespace ManagementServer.Common
+{
+    public class SelectionType
+    {
+        public const int FileSystem = 0;
+        public const int DiskAndPartition = 1;
+        public const int VirtualMachineSingleFileRestorableBackup = 2;
+        public const int VirtualMachineReplication = 3;
+    }
+}

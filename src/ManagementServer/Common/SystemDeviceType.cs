@@ -1,0 +1,10 @@
+namespace ManagementServer.Common
+{
+    public class SystemDeviceType
+    {
+        public static readonly string LocalDisk = "Local Disk";
+        public static readonly string NetworkDrive = "Network Drive";
+        public static readonly string RemovableDisk = "Removable Disk";
+        public static readonly string CDDrive = "CD Drive";
+    }
+}
