@@ -5,39 +5,39 @@ using System.Security.Permissions;
 using System.Security.Principal;
 
 #endregion Imported Types
-namespace ManagementServer.Agent.Service
+namespace ALVONO
 {
     /// <summary>
     /// Each string is marshaled as a fixed inline buffer, so the native layout is always the same
     /// size. With the default ANSI charset that is 400+1040+512*3 = 2976 bytes. A longer string is
     /// cut to SizeConst-1 characters so the terminating null fits.
     /// </summary>
-    public struct NETWORK_DEVICEDATA
+    public struct NetworkDeviceData
     {
         /// <summary>
         /// the drive name
         /// </summary>
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 400)]
-        public string deviceName;
+        public string DeviceName;
         /// <summary>
         /// the path
         /// </summary>
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1040)]
-        public string path;
+        public string Path;
         /// <summary>
         /// the domain
         /// </summary>
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 512)]
-        public string domain;
+        public string Domain;
         /// <summary>
         /// the user name
         /// </summary>
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 512)]
-        public string username;
+        public string Username;
         /// <summary>
         /// the password
         /// </summary>
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 512)]
-        public string password;
+        public string Password;
     }
 }

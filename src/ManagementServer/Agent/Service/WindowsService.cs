@@ -43,7 +43,8 @@ namespace ManagementServer.Agent.Service
             try
             {
                 // Gives the service controller 30 seconds more before it treats the start as hung.
-                RequestAdditionalTime(30000);
+                // Mono's ServiceBase does not implement it; there the start goes on without it.
+                try { RequestAdditionalTime(30000); } catch (NotImplementedException) { }
 
                 // Wiring and the first connection run off the service controller thread so OnStart
                 // returns promptly; as a background thread it does not keep the process alive.

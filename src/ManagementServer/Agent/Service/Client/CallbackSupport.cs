@@ -10,6 +10,9 @@ using Encryption;
 using ManagementServer.Agent.Service.AgentService;
 using ServiceController;
 using SFRB = ALVONO.SFRB;
+using JobType = BackupClientEngineControlLib.JobType;
+using RestoreLocation = BackupClientEngineControlLib.RestoreLocation;
+using RestoreFinalizeDatabase = BackupClientEngineControlLib.RestoreFinalizeDatabase;
 
 namespace ManagementServer.Agent.Service.Client
 {

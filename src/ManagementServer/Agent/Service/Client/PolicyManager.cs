@@ -14,6 +14,7 @@ using Encryption;
 using ManagementServer.Agent.Service.AgentService;
 using BackupType = ManagementServer.Agent.Service.AgentService.BackupType;
 using BackupWriteMode = ManagementServer.Agent.Service.AgentService.BackupWriteMode;
+using JobType = BackupClientEngineControlLib.JobType;
 
 #endregion
 
