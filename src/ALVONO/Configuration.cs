@@ -24,6 +24,7 @@ namespace ALVONO
         private readonly IHypervisorFactory hypervisorFactory;
         private readonly BackupClientEngineControlLib.IControl engine;
         private readonly INsHypervisorFactory nativeHypervisorFactory;
+        private readonly IMapper mapper;
 
         #endregion
 
@@ -46,7 +47,7 @@ namespace ALVONO
             // This map turns the native hypervisor's character-buffer fields into strings. IsLocal
             // and Configuration have no native source, so they are ignored to pass the validity
             // check below.
-            Mapper.CreateMap<BackupClientEngineControlLib.NS_HYPERVISOR, IHypervisor>()
+            var mapperConfiguration = new MapperConfiguration(cfg => cfg.CreateMap<BackupClientEngineControlLib.NS_HYPERVISOR, IHypervisor>()
                 .ForMember(destinationMember => destinationMember.ID, memberOptions => memberOptions.MapFrom(
                     sourceMember => BackupClientService.GetString(sourceMember.id)))
                 .ForMember(destinationMember => destinationMember.Address, memberOptions => memberOptions.MapFrom(
@@ -58,11 +59,12 @@ namespace ALVONO
                 .ForMember(destinationMember => destinationMember.Password, memberOptions => memberOptions.MapFrom(
                     sourceMember => BackupClientService.GetString(sourceMember.password)))
                 .ForMember(destinationMember => destinationMember.IsLocal, memberOptions => memberOptions.Ignore())
-                .ForMember(destinationMember => destinationMember.Configuration, memberOptions => memberOptions.Ignore());
+                .ForMember(destinationMember => destinationMember.Configuration, memberOptions => memberOptions.Ignore()));
 
             // Any unmapped destination member makes this throw at construction, not at the first
             // Map call.
-            Mapper.AssertConfigurationIsValid();
+            mapperConfiguration.AssertConfigurationIsValid();
+            this.mapper = mapperConfiguration.CreateMapper();
         }
         #endregion
 
@@ -285,7 +287,7 @@ namespace ALVONO
                 // The managed type is chosen from the native ALVONOType. Mapper then copies the
                 // string fields using the map registered in the constructor.
                 IHypervisor managedHypervisor = this.hypervisorFactory.Create(this, nativeHypervisor.ALVONOType);
-                Mapper.Map(nativeHypervisor, managedHypervisor);
+                this.mapper.Map(nativeHypervisor, managedHypervisor);
                 return managedHypervisor;
             }
             catch (ComNelHyperVisorNotFoundException e)

@@ -10,7 +10,7 @@ namespace ALVONO
     /// <summary>
     /// Represents a HyperVisor with which we can communicate and do operations.
     /// </summary>
-    public class HyperVisor : IHypervisor
+    public abstract class HyperVisor : IHypervisor
     {
         /// <summary>
         /// Every engine call takes this hypervisor's ID, so the factories are kept here only to

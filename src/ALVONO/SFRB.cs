@@ -146,5 +146,14 @@ namespace ALVONO
             }
             return script;
         }
+
+        /// <summary>
+        /// Callers through the interface hold the device credentials as Credentials; they are
+        /// passed on as the CredentialsAsSpecifiedUser Restore needs.
+        /// </summary>
+        string ISingleFileRestorableBackupJob.Restore(IHypervisor destination, string dataId, Credentials runAs, Credentials deviceCredentials, string destinationVirtualMachineName, string sessionName, string dataStoreOrVhdFolder, string datacenter, string targetparent)
+        {
+            return Restore(destination, dataId, runAs, deviceCredentials as CredentialsAsSpecifiedUser, destinationVirtualMachineName, sessionName, dataStoreOrVhdFolder, datacenter, targetparent);
+        }
     }
 }

@@ -1,6 +1,6 @@
 using ALVONO.Exceptions;
 using BackupClientEngineControlLib;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace ALVONO
 {

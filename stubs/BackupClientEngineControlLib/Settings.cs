@@ -263,6 +263,8 @@ namespace BackupClientEngineControlLib
                 object value = property.GetValue(this, null);
                 if (value is SdsId)
                     value = ((SdsId)value).id;
+                else if (value is Enum)
+                    value = ((Enum)value).ToString("D");
                 lines.Add(property.Name + "=" + Escape(value == null ? string.Empty : value.ToString()));
             }
             foreach (string selection in Selections)
@@ -274,7 +276,7 @@ namespace BackupClientEngineControlLib
                     value = MaskToString((ushort[])value);
                 lines.Add("Filter." + field.Name + "=" + Escape(value.ToString()));
             }
-            File.WriteAllLines(file, lines.ToArray(), Encoding.UTF8);
+            File.WriteAllLines(file, lines.ToArray(), new UTF8Encoding(false));
         }
 
         public void Settings_LoadScript(string idOrPath, SettingsType settingsType)

@@ -12,9 +12,11 @@ namespace ManagementServer.Stub
     using System.Runtime.Serialization;
     using System.Runtime.Serialization.Json;
     using System.ServiceModel;
+    using System.ServiceModel.Channels;
     using System.Text;
     using System.Xml;
     using ManagementServer.Agent.Service.AgentService;
+    using LogFileType = ManagementServer.Common.LogFileType;
 
     /// <summary>
     /// What the server answers the agent with: the data file, read and kept by DataContractSerializer.
@@ -77,10 +79,13 @@ namespace ManagementServer.Stub
                 this.Data = (ServerData)new DataContractSerializer(typeof(ServerData)).ReadObject(reader);
             }
 
-            var binding = new NetTcpBinding(SecurityMode.None);
+            var tcp = new NetTcpBinding(SecurityMode.None);
             // Job logs of up to 32,500,000 bytes come in one UpdateBackupLog call.
-            binding.MaxReceivedMessageSize = int.MaxValue;
-            binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+            tcp.MaxReceivedMessageSize = int.MaxValue;
+            tcp.ReaderQuotas.MaxArrayLength = int.MaxValue;
+            BindingElementCollection elements = tcp.CreateBindingElements();
+            elements.Insert(0, new ReplySplitBindingElement());
+            var binding = new CustomBinding(elements);
             string address = string.Format("net.tcp://localhost:{0}/AgentService", port);
             this.host = new ServiceHost(this);
             this.host.AddServiceEndpoint(typeof(IAgentService), binding, address);
@@ -105,7 +110,7 @@ namespace ManagementServer.Stub
 
         private void Received(string operation, params object[] args)
         {
-            this.Print("recv " + operation + string.Concat(args.Select(a => " " + ToJson(a, a == null ? typeof(object) : a.GetType()))));
+            this.Print("recv " + operation + string.Concat(args.Select(a => " " + ToJson(a, a?.GetType()))));
         }
 
         public static string ToJson(object value, Type type)
@@ -174,19 +179,19 @@ namespace ManagementServer.Stub
                 var fault = error as FaultException;
                 if (fault == null)
                 {
-                    return this.Reply(string.Format("{0} error {1}: {2}", name, error.GetType().Name, error.Message));
+                    return this.Reply(string.Format("{0} error {1}: {2}", name, error.GetType().Name, ToJson(error.Message, typeof(string))));
                 }
 
                 Type faultType = fault.GetType();
                 if (!faultType.IsGenericType)
                 {
-                    return this.Reply(string.Format("{0} fault FaultException: {1}", name, fault.Reason));
+                    return this.Reply(string.Format("{0} fault FaultException: {1}", name, ToJson(fault.Reason.ToString(), typeof(string))));
                 }
 
                 object detail = faultType.GetProperty("Detail").GetValue(fault);
                 PropertyInfo message = detail.GetType().GetProperty("Message");
                 return this.Reply(string.Format("{0} fault {1}: {2} (reason: {3})", name, faultType.GetGenericArguments()[0].Name,
-                    message == null ? null : message.GetValue(detail), fault.Reason));
+                    ToJson(message == null ? null : message.GetValue(detail), typeof(string)), ToJson(fault.Reason.ToString(), typeof(string))));
             }
 
             return this.Reply(name + " returned" + (method.ReturnType == typeof(void) ? string.Empty : " " + ToJson(result, method.ReturnType)));
@@ -316,6 +321,7 @@ namespace ManagementServer.Stub
             JobHistory history = this.FindHistory(jobID);
             if (history != null)
             {
+                history.Status = (byte)jobStatus;
                 history.End = endDateTime;
             }
         }

@@ -2,7 +2,7 @@ using System;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Channels;
-using Encryption;
+using ManagementServer.Encryption;
 
 namespace ManagementServer.Common
 {

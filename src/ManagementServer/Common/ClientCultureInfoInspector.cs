@@ -4,7 +4,7 @@ using System.ServiceModel;
 using System.Threading;
 using System.Security.Principal;
 using System.Web.Security;
-using Encryption;
+using ManagementServer.Encryption;
 
 namespace ManagementServer.Common
 {

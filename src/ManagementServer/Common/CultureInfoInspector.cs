@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Threading;
 using System.Web.Security;
 using System.Security.Principal;
-using Encryption;
+using ManagementServer.Encryption;
 
 namespace ManagementServer.Common
 {

@@ -6,18 +6,17 @@ namespace LicenseServer.Common.Extensions
     public static class MappingExtension
     {
         /// <summary>
-        /// Ignores every destination member that the existing source-to-destination map leaves
-        /// unmapped. That map must already be registered with the static Mapper, or First throws.
+        /// Ignores every writable destination property that no public source property or field of
+        /// the same name fills.
         /// </summary>
         public static IMappingExpression<TSource, TDestination> IgnoreAllNonExisting<TSource, TDestination>
             (this IMappingExpression<TSource, TDestination> expression)
         {
             var sourceType = typeof (TSource);
             var destinationType = typeof (TDestination);
-            var existingMaps = Mapper.GetAllTypeMaps().First(x => x.SourceType == sourceType && x.DestinationType == destinationType);
-            foreach (var property in existingMaps.GetUnmappedPropertyNames())
+            foreach (var property in destinationType.GetProperties().Where(x => x.CanWrite && sourceType.GetProperty(x.Name) == null && sourceType.GetField(x.Name) == null))
             {
-                expression.ForMember(property, opt => opt.Ignore());
+                expression.ForMember(property.Name, opt => opt.Ignore());
             }
             return expression;
         }

@@ -7,6 +7,7 @@ using ALVONO;
 using BackupClientEngineControlLib;
 using ManagementServer.Agent.Service.AgentService;
 using ManagementServer.Agent.Service.Client;
+using Monitor = ManagementServer.Agent.Service.Client.Monitor;
 
 namespace ManagementServer.Agent.Service
 {
@@ -69,6 +70,7 @@ namespace ManagementServer.Agent.Service
             {
                 this.logger.Information("Starting Service...");
 
+                BackupClientService.Logger = this.logger;
                 this.backupClientService = new BackupClientService();
                 
                 IXspDevice xspDevice = new XspDevice(this.logger);

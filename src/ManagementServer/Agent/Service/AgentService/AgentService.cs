@@ -81,6 +81,9 @@ namespace ManagementServer.Agent.Service.AgentService {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
         Monthly = 6,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Never = 7,
     }
     
     /// <summary>

@@ -1,6 +1,7 @@
 namespace ManagementServer.Agent.Service.AgentService
 {
     using System.Diagnostics;
+    using LogFileType = ManagementServer.Common.LogFileType;
 
     [DebuggerStepThrough()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

@@ -273,6 +273,10 @@ namespace ManagementServer.Agent.Service.AgentService {
     [System.Runtime.Serialization.KnownTypeAttribute(typeof(BackupPolicySelection))]
     public class BasePolicySelection : object, System.Runtime.Serialization.IExtensibleDataObject, System.ComponentModel.INotifyPropertyChanged {
         
+        public const string Include = "+";
+        
+        public const string Exclude = "-";
+        
         private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
         
         private string PathField;

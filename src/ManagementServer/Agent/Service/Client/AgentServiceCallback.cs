@@ -7,7 +7,6 @@ using ALVONO;
 using LicenseServer.Common.Extensions;
 using ManagementServer.Agent.Service.AgentService;
 using ManagementServer.Agent.Service.Client.Exceptions;
-using ManagementServer.Agent.Service.Diagnostics;
 using ManagementServer.Common;
 using SFRBException = ALVONO.Exceptions.ComBackupFilesNotFoundException;
 using AgentSFRBException = ManagementServer.Agent.Service.AgentService.BackupFilesNotFoundFault;
@@ -114,20 +113,21 @@ namespace ManagementServer.Agent.Service.Client
            this.jobFactory = jobFactory;
            this.settingsFactory = settingsFactory;
 
-           // These maps go into AutoMapper's static configuration, so every instance of this class
-           // registers them again for the whole process.
-           Mapper.CreateMap<IHypervisor, Hypervisor>()
+           // These maps go into this instance's own configuration (AutoMapper 8 allows the static
+           // one to be initialized only once per process), and calls below map with its mapper.
+           var mapperConfiguration = new MapperConfiguration(cfg => {
+           cfg.CreateMap<IHypervisor, Hypervisor>()
                  .ApplyHypervisorMapping()
                  .Include<HyperVHyperVisor, HyperVHypervisor>()
                  .Include<VMwareHyperVisor, VMwareHypervisor>();
 
-           Mapper.CreateMap<HyperVHyperVisor, HyperVHypervisor>()
+           cfg.CreateMap<HyperVHyperVisor, HyperVHypervisor>()
               .ApplyHypervisorMapping();
 
-           Mapper.CreateMap<VMwareHyperVisor, VMwareHypervisor>()
+           cfg.CreateMap<VMwareHyperVisor, VMwareHypervisor>()
               .ApplyHypervisorMapping();
 
-           Mapper.CreateMap<Hypervisor, HyperVisor>()
+           cfg.CreateMap<Hypervisor, HyperVisor>()
                .ApplyHyperVisorMapping()
                .IgnoreHyperVisorIsLocal()
                .Include<HyperVHypervisor, HyperVHyperVisor>()
@@ -135,35 +135,35 @@ namespace ManagementServer.Agent.Service.Client
 
            // The factory builds the destination so the new Hyper-V object is created with the
            // shared configuration, not by a parameterless constructor.
-           Mapper.CreateMap<HyperVHypervisor, HyperVHyperVisor>()
+           cfg.CreateMap<HyperVHypervisor, HyperVHyperVisor>()
                .ConstructUsing(x => 
                    hypervisorFactory.CreateHyperV(configuration))
                .ApplyHyperVisorMapping();
 
            // As with Hyper-V, the factory supplies a VMware object bound to the shared
            // configuration.
-           Mapper.CreateMap<VMwareHypervisor, VMwareHyperVisor>()
+           cfg.CreateMap<VMwareHypervisor, VMwareHyperVisor>()
                .ApplyHyperVisorMapping()
                .IgnoreHyperVisorIsLocal()
                .ConstructUsing(x => 
                    hypervisorFactory.CreateVMware(configuration));
 
-           Mapper.CreateMap<DataStore, VirtualDatastore>()
+           cfg.CreateMap<DataStore, VirtualDatastore>()
                  .IgnoreAllNonExisting();
 
-           Mapper.CreateMap<ALVONO.VirtualObject,AgentService.VirtualObject>()
+           cfg.CreateMap<ALVONO.VirtualObject,AgentService.VirtualObject>()
                .ApplyVirtualObjectMapping()
                .Include<Folder, VirtualFolder>()
                .Include<VMwareMachine, VMwareVirtualMachine>()
                .Include<HyperVMachine, HyperVVirtualMachine>();
 
-           Mapper.CreateMap<Folder, VirtualFolder>()
+           cfg.CreateMap<Folder, VirtualFolder>()
                .ApplyVirtualObjectMapping();
 
            // EnableChangeBlockTracking is left out of the mapping;
            // ConvertAlvonoJobToVirtualMachineBackupJob reads it from the machine itself when a single
            // job is fetched.
-           Mapper.CreateMap<VMwareMachine, VMwareVirtualMachine>()
+           cfg.CreateMap<VMwareMachine, VMwareVirtualMachine>()
               .ApplyVirtualMachineMapping()
               .ForMember(
                   destinationMember => destinationMember.EnableChangeBlockTracking,
@@ -172,12 +172,14 @@ namespace ManagementServer.Agent.Service.Client
                         memberOptions.Ignore();
                      });
 
-           Mapper.CreateMap<HyperVMachine, HyperVVirtualMachine>()
+           cfg.CreateMap<HyperVMachine, HyperVVirtualMachine>()
                .ApplyVirtualMachineMapping();
+           });
 
            // Throws at construction if any destination member above is neither mapped nor ignored,
            // so a new contract member fails here and not at the first call.
-           Mapper.AssertConfigurationIsValid();
+           mapperConfiguration.AssertConfigurationIsValid();
+           this.mapper = mapperConfiguration.CreateMapper();
       }
 
      #endregion
@@ -713,7 +715,7 @@ namespace ManagementServer.Agent.Service.Client
                delegate()
                   {
                      // The password is mapped still encrypted and decrypted on the mapped object.
-                     HyperVisor alvonoHypervisor = Mapper.Map<AgentService.Hypervisor, HyperVisor>(hypervisor);
+                     HyperVisor alvonoHypervisor = mapper.Map<AgentService.Hypervisor, HyperVisor>(hypervisor);
                      alvonoHypervisor.Password = ManagementServer.Encryption.EncryptionUtility.Decrypt(alvonoHypervisor.Password);
                      configuration.AddHypervisor(alvonoHypervisor, testConnection);
                      // The configuration is expected to hold the hypervisor ID in a form that Guid
@@ -827,7 +829,7 @@ namespace ManagementServer.Agent.Service.Client
                  {
                     throw new VirtualizationNotPermittedException();
                  }
-                 return Mapper.Map < List < IHypervisor >, List < Hypervisor >>(configuration.GetHyperVisors()).ToArray();
+                 return mapper.Map < List < IHypervisor >, List < Hypervisor >>(configuration.GetHyperVisors()).ToArray();
               });
      }
 
@@ -847,14 +849,14 @@ namespace ManagementServer.Agent.Service.Client
                        if ((virtualObjectTypes & VirtualObjectTypes.Datastore) == VirtualObjectTypes.Datastore && hypervisor is IVMwareHyperVisor)
                        {
                            List<DataStore> dataStores = ((IVMwareHyperVisor)hypervisor).GetDataStores();
-                           retVal.AddRange(Mapper.Map<List<DataStore>, List<VirtualDatastore>>(dataStores).Select(x => (AgentService.VirtualObject)x));
+                           retVal.AddRange(mapper.Map<List<DataStore>, List<VirtualDatastore>>(dataStores).Select(x => (AgentService.VirtualObject)x));
                        }
 
                        var path = GetPath(parent);
 
                        if ((virtualObjectTypes & VirtualObjectTypes.VirtualMachine) == VirtualObjectTypes.VirtualMachine)
                        {
-                           IEnumerable<AgentService.VirtualObject> virtualMachines = Mapper.Map<IEnumerable<ALVONO.VirtualObject>, IEnumerable<AgentService.VirtualObject>>(hypervisor.GetLiveMachines(path).Select(x => x as ALVONO.VirtualObject));
+                           IEnumerable<AgentService.VirtualObject> virtualMachines = mapper.Map<IEnumerable<ALVONO.VirtualObject>, IEnumerable<AgentService.VirtualObject>>(hypervisor.GetLiveMachines(path).Select(x => x as ALVONO.VirtualObject));
 
                            // With both the VirtualMachine and Folder flags set, GetLiveMachines
                            // results pass through as mapped. With only VirtualMachine set,
@@ -871,7 +873,7 @@ namespace ManagementServer.Agent.Service.Client
                        else if ((virtualObjectTypes & VirtualObjectTypes.Folder) == VirtualObjectTypes.Folder)
                        {
                            List<Folder> folders = hypervisor.GetFolders(path);
-                           retVal.AddRange(Mapper.Map<List<Folder>, List<AgentService.VirtualObject>>(folders));
+                           retVal.AddRange(mapper.Map<List<Folder>, List<AgentService.VirtualObject>>(folders));
                        }
 
                        return retVal.ToArray();
@@ -1239,7 +1241,7 @@ namespace ManagementServer.Agent.Service.Client
                   // Unlike AddHypervisor, the password is decrypted on the incoming contract
                   // object before mapping, so the caller's object is changed.
                   hypervisor.Password = ManagementServer.Encryption.EncryptionUtility.Decrypt(hypervisor.Password);
-                  HyperVisor alvonoHypervisor = Mapper.Map<AgentService.Hypervisor, HyperVisor>(hypervisor);
+                  HyperVisor alvonoHypervisor = mapper.Map<AgentService.Hypervisor, HyperVisor>(hypervisor);
                   configuration.UpdateHypervisor(alvonoHypervisor);
                    return Unit.Value;
                });
@@ -2415,6 +2417,7 @@ namespace ManagementServer.Agent.Service.Client
      private readonly ALVONO.IVirtualMachineFactory virtualMachineFactory;
      private readonly ALVONO.ISettingsFactory settingsFactory;
      private readonly ALVONO.IJobFactory jobFactory;
+     private readonly IMapper mapper;
      
      #endregion
    }

@@ -14,6 +14,8 @@ namespace ManagementServer.Agent.Service.Client
     using ALVONO;
 
     using ManagementServer.Agent.Service.AgentService;
+    using LogFileType = ManagementServer.Common.LogFileType;
+    using Configuration = System.Configuration.Configuration;
 
     /// <summary>
     /// The agent service client singleton.
@@ -499,7 +501,7 @@ namespace ManagementServer.Agent.Service.Client
             {
                 // ActiveMapId holds the server-side job history id of the job being tracked. It is
                 // 0 when no job is active.
-                this.agentServiceClient.UpdateJobHistory2(this.AgentGuid, this.ActiveMapId, JobStatus.Stopped, stoppedDateTime.ToUniversalTime());
+                this.agentServiceClient.UpdateJobHistory2(this.AgentGuid, this.ActiveMapId, (byte)JobStatus.Stopped, stoppedDateTime.ToUniversalTime());
             }
             catch (Exception e)
             {
@@ -1352,7 +1354,7 @@ namespace ManagementServer.Agent.Service.Client
 
             try
             {
-                this.agentServiceClient.UpdateJobHistory2(this.AgentGuid, this.currentJobHistoryId, jobStatus, completedDateTime.ToUniversalTime());
+                this.agentServiceClient.UpdateJobHistory2(this.AgentGuid, this.currentJobHistoryId, (byte)jobStatus, completedDateTime.ToUniversalTime());
             }
             catch (Exception e)
             {
@@ -1376,7 +1378,7 @@ namespace ManagementServer.Agent.Service.Client
 
             try
             {
-                this.agentServiceClient.UpdateJobHistory2(this.AgentGuid, this.currentJobHistoryId, JobStatus.Failed, failedDateTime.ToUniversalTime());
+                this.agentServiceClient.UpdateJobHistory2(this.AgentGuid, this.currentJobHistoryId, (byte)JobStatus.Failed, failedDateTime.ToUniversalTime());
             }
             catch (Exception e)
             {

@@ -6,7 +6,7 @@ using System.ServiceProcess;
 using System.Threading;
 using ALVONO;
 using BackupClientEngineControlLib;
-using Encryption;
+using ManagementServer.Encryption;
 using ManagementServer.Agent.Service.AgentService;
 using ServiceController;
 using SFRB = ALVONO.SFRB;

@@ -11,7 +11,7 @@ namespace ManagementServer.Agent.Service.Client {
     using System.Threading;
     using Microsoft.Win32;    
     using Microsoft.Win32.SafeHandles;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using ManagementServer.Common;
     using ManagementServer.Agent.Service.AgentService;
     using ALVONO;

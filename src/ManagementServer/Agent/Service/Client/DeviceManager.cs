@@ -5,7 +5,7 @@ using ALVONO;
 using BackupClientEngineControlLib;
 using ManagementServer.Agent.Service.AgentService;
 using ManagementServer.Common;
-using Encryption;
+using ManagementServer.Encryption;
 
 namespace ManagementServer.Agent.Service.Client
 {

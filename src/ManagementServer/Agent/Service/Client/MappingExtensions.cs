@@ -1,6 +1,5 @@
 using AutoMapper;
 using System;
-using ALVONO = Seldara.VirtualizationData;
 using AgentService = ManagementServer.Agent.Service.AgentService;
 
 namespace ManagementServer.Agent.Service.Client

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Text;
-using ALVONO = Seldara.VirtualizationData;
 
 namespace ManagementServer.Agent.Service.Client
 {

@@ -8,22 +8,8 @@ using System.Security.Principal;
 using System.ServiceModel;
 using System.ServiceProcess;
 using log4net;
-using ManagementServer.Agent.Service.Library.Tasks;
-using ManagementServer.Agent.Service.Utils;
-using ManagementServer.Agent.Service.Library;
-using ManagementServer.Agent.Service.Library.Interfaces;
-using ALVONO = ManagementServer.Agent.Service.Library;
 using System.Configuration.Install;
-using ManagementServer.Agent.Service.Properties;
-using ManagementServer.Agent.Service.Library.Communication.Infrastructure.WSS.NetFx40;
-using ManagementServer.Agent.Service.Library.SystemState;
-using ManagementServer.Agent.Service.Library.Communication.Infrastructure.WSS;
-using ManagementServer.Agent.Service.Library.Events;
-using ManagementServer.Agent.Service.Library.Exceptions;
-using ManagementServer.Agent.Service.Library.Logger;
 using ManagementServer.Agent.Service.AgentService;
-using ManagementServer.Agent.Service.Library.Utils;
-using ManagementServer.Agent.Service.Client.AgentService;
 
 namespace ManagementServer.Agent.Service.Client
 {

@@ -10,7 +10,7 @@ using System.Reflection;
 using System.Xml.Linq;
 using ALVONO;
 using BackupClientEngineControlLib;
-using Encryption;
+using ManagementServer.Encryption;
 using ManagementServer.Agent.Service.AgentService;
 using BackupType = ManagementServer.Agent.Service.AgentService.BackupType;
 using BackupWriteMode = ManagementServer.Agent.Service.AgentService.BackupWriteMode;
