@@ -5,7 +5,8 @@
 // sessions and their objects, plug-ins, each hypervisor's machines, datastores and folders, client
 // details, users) comes from a seed file: $BACKUP_ENGINE_SEED, or LoadSeed(path), or seed.xml beside
 // this assembly. No backup, restore, mount or hypervisor connection is made: a started job ends at once
-// (unless a test holds it running), adds a log-database entry and writes a plain-text log file.
+// (unless a test holds it running, or the seed's JobSeconds keeps it running for that long), adds a
+// log-database entry and writes a plain-text log file.
 // Failures follow the callers' checks: 0 in the failure out-value with a message, or a COMException
 // whose HRESULT low word is the code Support.HandleComException decodes (gaps/engine.md section 5).
 
@@ -26,11 +27,14 @@ namespace BackupClientEngineControlLib
         // While true, a started job stays running until this is false again (or Job_Stop).
         public static bool HoldJobs;
 
-        // While true, Ctl_Ping throws as if the engine service had stopped.
+        // While true, Ctl_Ping and cmc_CheckCredentials throw as if the engine service had stopped.
         public static bool EngineDown;
 
         // The feature flags of alvono_GetAppInfo and cmc_GetClientDetail: off unless a test turns them on.
         public static bool ReplicationEnabled, FileLevelBackupEnabled, VirtualOsSupported;
+
+        // While true, the client property CMCDeviceControl reads "0": device settings are read-only.
+        public static bool DevicesReadOnly;
 
         #endregion
 
@@ -162,10 +166,11 @@ namespace BackupClientEngineControlLib
 
         private static string S(ushort[] buffer) => new string((buffer ?? new ushort[0]).TakeWhile(c => c != 0).Select(c => (char)c).ToArray());
 
-        // The element a '\'-separated path of Name attributes leads to from root, or null.
+        // The element a '\'-separated path of Name attributes leads to from root, or null. '/' separates
+        // too: the agent joins folder paths with Path.Combine, which gives '/' under Mono.
         private static XElement Walk(XElement root, string path, string name)
         {
-            foreach (string part in (path ?? "").Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string part in (path ?? "").Split(new[] { '\\', '/' }, StringSplitOptions.RemoveEmptyEntries))
                 if ((root = root.Elements(name).FirstOrDefault(e => Same(A(e, "Name"), part))) == null)
                     return null;
             return root;
@@ -376,10 +381,13 @@ namespace BackupClientEngineControlLib
             e.Keys["scriptsource"] = e.Job != null && e.S.Settings_SessionName != "" ? e.S.Settings_SessionName : Stem(e.Script);
             log.Add(e);
             running = e;
-            if (e.Note != null || !HoldJobs)
+            if (e.Note != null || Over(e))
                 Finish(e, e.Note != null ? 1 : 0, e.Note);
             return e;
         }
+
+        // Whether a started job has run its time: at once, or the seed's JobSeconds; never while held.
+        private static bool Over(Entry e) => !HoldJobs && (L(seed, "JobSeconds") == 0 || Now - e.Id >= L(seed, "JobSeconds"));
 
         // A backup that selects nothing ends with a warning.
         private static void Finish(Entry e, int errors, string note)
@@ -408,14 +416,15 @@ namespace BackupClientEngineControlLib
             lines.AddRange((table ?? new List<string>()).Select((x, i) => string.Format("Variable {0}: {1}", i, x)));
             lines.AddRange(new[] { "Result: " + e.Note, "Errors: " + errors, "Warnings: " + e.Warnings });
             Directory.CreateDirectory(logFolder);
-            File.WriteAllLines(Path.Combine(logFolder, e.Keys["starttimehex"] + ".txt"), lines.ToArray());
+            // Under the very name the agent opens (logpath + "\\" + starttimehex + ".txt"), on Linux too.
+            File.WriteAllLines(e.Keys["logpath"] + "\\" + e.Keys["starttimehex"] + ".txt", lines.ToArray());
         }
 
         // Ends a job no longer held, then starts the run-once schedules that are due, one at a time;
         // a run-once schedule goes once it has run.
         private static void Tick()
         {
-            if (running != null && !HoldJobs)
+            if (running != null && Over(running))
                 Finish(running, 0, null);
             for (int i = 0; i < slots.Length && running == null; i++)
             {
@@ -529,7 +538,11 @@ namespace BackupClientEngineControlLib
                 NeedJob(jobId);
                 if (running != null && running.Job == jobId)
                     throw Com(2861, string.Format("Job {0} is running", jobId));
+                string machineId = jobs[jobId];
                 jobs.Remove(jobId);
+                // A machine registered for its jobs (alvono_InitScript) goes with its last job.
+                if (!jobs.ContainsValue(machineId))
+                    vms.Remove(machineId);
                 string file = BSettingsClass.ScriptFile(jobId, SettingsType.ST_ALVONO);
                 if (file != null)
                     File.Delete(file);
@@ -864,7 +877,12 @@ namespace BackupClientEngineControlLib
         #region cmc_*
 
         // Valid when they are a seed user's.
-        public void cmc_CheckCredentials(string domain, string user, string password, ref int result) => result = IsUser(domain, user, password) ? 1 : 0;
+        public void cmc_CheckCredentials(string domain, string user, string password, ref int result)
+        {
+            if (EngineDown)
+                throw new COMException("The engine service is not running", unchecked((int)0x800706BA));
+            result = IsUser(domain, user, password) ? 1 : 0;
+        }
 
         // changeFlags 1 with a new id creates the device; 0 updates the device of that id.
         public void cmc_ConfigDevice(Instance sdd, ref SdsId deviceId, int cmcDeviceClass, ref NS_DEVICE_DATA data, ref int changeFlags, out string message)
@@ -920,7 +938,7 @@ namespace BackupClientEngineControlLib
         public void cmc_GetClientProperty(int group, string name, out string value, out int result, out string message)
         {
             XElement property = seed.Elements("Property").FirstOrDefault(p => A(p, "Group") == group.ToString() && A(p, "Name") == name);
-            value = A(property, "Value");
+            value = DevicesReadOnly && name == "CMCDeviceControl" ? "0" : A(property, "Value");
             result = property == null ? 0 : 1;
             message = property == null ? string.Format("No client property {0} in group {1}", name, group) : "";
         }

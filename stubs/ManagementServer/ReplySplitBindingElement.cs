@@ -134,6 +134,7 @@ namespace ManagementServer.Stub
             private readonly Queue<Message> requests = new Queue<Message>();
             private readonly Queue<Message> replies = new Queue<Message>();
             private bool ended;
+            private string requestAction;
 
             private readonly Action<TimeSpan> open;
             private readonly Action<TimeSpan> close;
@@ -241,17 +242,23 @@ namespace ManagementServer.Stub
 
             public Message Receive(TimeSpan timeout)
             {
-                // Only a callback waiting for its reply reads with Receive.
+                // Only a callback waiting for its reply reads with Receive. The late reply to an
+                // earlier callback that timed out has another action, and is dropped.
+                DateTime end = timeout >= TimeSpan.FromDays(24) ? DateTime.MaxValue : DateTime.UtcNow + timeout;
                 Message message;
-                if (!this.Take(this.replies, timeout, true, out message))
+                do
                 {
-                    throw new TimeoutException();
-                }
+                    if (!this.Take(this.replies, end == DateTime.MaxValue ? timeout : end - DateTime.UtcNow, true, out message))
+                    {
+                        throw new TimeoutException();
+                    }
 
-                if (message == null)
-                {
-                    throw new CommunicationException("The session with the agent has ended.");
+                    if (message == null)
+                    {
+                        throw new CommunicationException("The session with the agent has ended.");
+                    }
                 }
+                while (!(message.Headers.Action ?? string.Empty).StartsWith(this.requestAction ?? string.Empty, StringComparison.Ordinal));
 
                 return message;
             }
@@ -314,6 +321,16 @@ namespace ManagementServer.Stub
                 // A callback request and a reply to the agent must not interleave on the socket.
                 lock (this.sendGate)
                 {
+                    if (message.Headers.RelatesTo == null && !message.IsFault)
+                    {
+                        // A callback request: its reply (or fault) action starts with its action.
+                        lock (this.gate)
+                        {
+                            this.replies.Clear();
+                            this.requestAction = message.Headers.Action;
+                        }
+                    }
+
                     this.inner.Send(message, timeout);
                 }
             }

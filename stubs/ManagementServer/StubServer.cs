@@ -89,6 +89,7 @@ namespace ManagementServer.Stub
             string address = string.Format("net.tcp://localhost:{0}/AgentService", port);
             this.host = new ServiceHost(this);
             this.host.AddServiceEndpoint(typeof(IAgentService), binding, address);
+            this.host.Description.Behaviors.Add(new FaultReplyBehavior());
             this.host.Open();
             return address;
         }
@@ -401,6 +402,17 @@ namespace ManagementServer.Stub
             this.Received("ActivateBackupPolicy", agentGuid, clientBackupPolicy, userName);
             lock (this.Data)
             {
+                // The server refuses a policy without data (an empty user name sends one) and a name it already has.
+                if (clientBackupPolicy.BasicData == null)
+                {
+                    throw new FaultException<ServiceFault>(new ServiceFault(), "The policy has no data.");
+                }
+
+                if (this.Data.Policies.Any(p => p.BasicData.PolicyName == clientBackupPolicy.BasicData.PolicyName))
+                {
+                    throw new FaultException<ValidationFault>(new ValidationFault { Details = new[] { new ValidationDetail { Key = "PolicyName", Message = "A policy named " + clientBackupPolicy.BasicData.PolicyName + " already exists." } } });
+                }
+
                 // The server gives the activated policy its id and dates.
                 clientBackupPolicy.BasicData.PolicyId = this.Data.Policies.Select(p => p.BasicData.PolicyId).DefaultIfEmpty().Max() + 1;
                 clientBackupPolicy.BasicData.CreationDate = clientBackupPolicy.BasicData.LastModified = DateTime.UtcNow;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Runtime.Serialization;
 using System.Threading;
 using BackupClientEngineControlLib;
@@ -21,6 +22,11 @@ namespace ManagementServer.Agent.Service.Tests
         public readonly StubServer Server = new StubServer { Out = TextWriter.Null };
         public readonly TestService Service = new TestService();
 
+        public string DataFile
+        {
+            get { return Path.Combine(this.Folder, "server-data.xml"); }
+        }
+
         public AgentFixture()
         {
             Directory.CreateDirectory(this.Folder);
@@ -30,14 +36,31 @@ namespace ManagementServer.Agent.Service.Tests
             string policies = Path.Combine(Path.GetDirectoryName(typeof(WindowsService).Assembly.Location), "cmcPolicies.xml");
             File.Delete(policies);
 
-            string data = Path.Combine(this.Folder, "server-data.xml");
-            using (var stream = File.Create(data))
+            using (var stream = File.Create(this.DataFile))
             {
                 new DataContractSerializer(typeof(ServerData)).WriteObject(stream, new ServerData());
             }
 
-            this.Server.Start(Port, data);
+            this.StartServer();
             this.Service.Start();
+        }
+
+        /// <summary>
+        /// Starts the stand-in server; while another test run holds the port, waits for it (up to ten minutes).
+        /// </summary>
+        public void StartServer()
+        {
+            for (DateTime end = DateTime.Now.AddMinutes(10); ; Thread.Sleep(1000))
+            {
+                try
+                {
+                    this.Server.Start(Port, this.DataFile);
+                    return;
+                }
+                catch (SocketException) when (DateTime.Now < end)
+                {
+                }
+            }
         }
 
         /// <summary>Waits until the server has printed a line that starts with the prefix; returns it.</summary>
@@ -71,6 +94,25 @@ namespace ManagementServer.Agent.Service.Tests
   <Property Group=""0"" Name=""CMCDeviceControl"" Value=""1"" />
   <Property Group=""1"" Name=""ServiceName"" Value=""BackupClientService"" />
   <User Domain=""CORP"" Name=""backup"" Password=""secret"" />
+  <XspServer Address=""localhost"" User=""xspuser"" Password=""xsp-password"" />
+  <Device Name=""Backups share"" ClassId=""ntwk://Backups share"" Type=""NS_NETWORK_DISK"" FileSystem=""NTFS"" Total=""0"" Free=""0"" />
+  <Device Name=""C:\"" ClassId=""disk"" Type=""NS_FIXED_DISK"" FileSystem=""NTFS"" Total=""107374182400"" Free=""53687091200"" />
+  <Device Name=""E:\"" ClassId=""disk"" Type=""NS_REMOVABLE_DISK"" FileSystem=""FAT32"" Total=""16106127360"" Free=""8053063680"" />
+  <HyperVisor Type=""HyperV"" Address=""hv.test.local"" User=""CORP\hvadmin"" Password=""hv-secret"">
+    <Machine Id=""9EB24139-BB20-4B01-ACC1-DDD6401285A8"" Name=""WEB01"" />
+  </HyperVisor>
+  <HyperVisor Type=""VMware"" Address=""vc.test.local"" User=""administrator"" Password=""vc-secret"">
+    <Folder Name=""DC1""><Folder Name=""Prod""><Machine Id=""826e3872-ada9-4a9c-af2b-940181f11e60"" Name=""app01"" /></Folder></Folder>
+    <DataStore Name=""ds1"" DataCenter=""DC1"" />
+  </HyperVisor>
+  <Smtp Host=""smtp.localhost"" Port=""25"" User=""mailer"" Password=""mail-secret"" />
+  <Disk Name=""Disk 0 (100 GB)""><Partition Name=""System Reserved (NTFS)"" /><Partition Name=""C: (NTFS)"" /></Disk>
+  <Plugin Name=""System State"" />
+  <Plugin Name=""Microsoft SQL Server""><Plugin Name=""SQLEXPRESS"" /></Plugin>
+  <Media Name=""Restore tests"" Device=""C:\"" Unit=""C:\Backups"" Created=""1700000000"">
+    <Session Name=""Docs 1"" Created=""1700000000""><Folder Name=""C:""><Folder Name=""Docs""><File Name=""report.docx"" Size=""24576"" Modified=""1699990000"" /></Folder></Folder></Session>
+    <Session Name=""Docs 2"" Created=""1700086400"" Encrypted=""1""><Folder Name=""C:""><Folder Name=""Docs""><File Name=""budget.xlsx"" Size=""16384"" Modified=""1700080000"" /></Folder></Folder></Session>
+  </Media>
 </Engine>";
     }
 

@@ -1,3 +1,5 @@
+using System;
+using ALVONO;
 using ManagementServer.Agent.Service.Client;
 using Xunit;
 
@@ -16,9 +18,30 @@ namespace ManagementServer.Agent.Service.Tests
         [Fact]
         public void StartSubscribesAndReportsTheEngine()
         {
-            Assert.Contains("\"" + AgentServiceClientSingleton.Instance.AgentGuid + "\"", this.agent.WaitFor("recv Subscribe"));
+            Guid id = AgentServiceClientSingleton.Instance.AgentGuid;
+            this.agent.WaitFor("recv Subscribe \"" + id + "\"");
+            Assert.Equal(id.ToString(), new RegistryHelper(new Log4NetLogger()).RegReadValue("Identity"));
             Assert.EndsWith(" true", this.agent.WaitFor("recv ReportNsServiceStatus"));
             Assert.Contains("Backup Client", this.agent.WaitFor("recv SendReceiveAgentSettings"));
+        }
+
+        [Fact]
+        public void AnUnreachableServerFailsTheStartAndTheRestartedServerSeesTheSameAgent()
+        {
+            Guid id = AgentServiceClientSingleton.Instance.AgentGuid;
+            this.agent.Server.Stop();
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => AgentServiceClientSingleton.Instance.ReInitialize());
+            }
+            finally
+            {
+                this.agent.Server.Lines.Clear();
+                this.agent.StartServer();
+            }
+
+            AgentServiceClientSingleton.Instance.ReInitialize();
+            this.agent.WaitFor("recv Subscribe \"" + id + "\"");
         }
     }
 }

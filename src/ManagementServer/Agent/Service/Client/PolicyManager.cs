@@ -438,12 +438,11 @@ namespace ManagementServer.Agent.Service.Client
                     }
                     // When the path names the media file itself, it is cut back to the folder. For
                     // example, "D:\bk\Week.nbd" with the media name "Week" gives "D:\bk\". The cut
-                    // uses the original path, which has the same length as targetDevice, so the
-                    // index still applies.
+                    // keeps the upper-cased drive letter.
                     int mediaNamePosition = targetDevice.IndexOf(string.Concat(backupPolicy.Device.MediaName, ".nbd"), StringComparison.Ordinal);
                     if (mediaNamePosition > 0)
                     {
-                        targetDevice = backupPolicy.Device.DevicePath.Substring(0, mediaNamePosition);
+                        targetDevice = targetDevice.Substring(0, mediaNamePosition);
                     }
                     bSettings.Settings_DeviceUnit = targetDevice;
 

@@ -56,6 +56,7 @@ namespace ManagementServer.Agent.Service.Client
 		public void MoveTemporaryFolderXsp(string newFolder)
 		{
 			var temporaryFolder = GetTemporaryFolder();
+			newFolder = LocalPath(newFolder);
 
 			Directory.CreateDirectory(newFolder);
 
@@ -90,7 +91,13 @@ namespace ManagementServer.Agent.Service.Client
 			// ReadXspDevice logs a failure and leaves BackupDir null.
 			new DeviceManager(logger, this).ReadXspDevice(8, ref agentXspDevice);
 
-			return agentXspDevice.BackupDir;
+			return LocalPath(agentXspDevice.BackupDir);
+		}
+
+		// The device names a Windows folder; where '\' is no separator (Mono on Linux) it is read with '/'.
+		private static string LocalPath(string folder)
+		{
+			return folder == null || Path.DirectorySeparatorChar == '\\' ? folder : folder.Replace('\\', Path.DirectorySeparatorChar);
 		}
 	}
 }
