@@ -27,7 +27,8 @@ namespace BackupClientEngineControlLib
         // While true, a started job stays running until this is false again (or Job_Stop).
         public static bool HoldJobs;
 
-        // While true, Ctl_Ping and cmc_CheckCredentials throw as if the engine service had stopped.
+        // While true, Ctl_Ping and cmc_CheckCredentials throw as if the engine service had stopped (a ping
+        // then loses the running job).
         public static bool EngineDown;
 
         // The feature flags of alvono_GetAppInfo and cmc_GetClientDetail: off unless a test turns them on.
@@ -415,6 +416,9 @@ namespace BackupClientEngineControlLib
             lines.AddRange(e.S.Selections.Select(x => "Selection: " + x));
             lines.AddRange((table ?? new List<string>()).Select((x, i) => string.Format("Variable {0}: {1}", i, x)));
             lines.AddRange(new[] { "Result: " + e.Note, "Errors: " + errors, "Warnings: " + e.Warnings });
+            // A restorable VM backup names its data id, the restore point a file restore asks for.
+            if (e.DataId != null)
+                lines.Add("Data id: " + e.DataId);
             Directory.CreateDirectory(logFolder);
             // Under the very name the agent opens (logpath + "\\" + starttimehex + ".txt"), on Linux too.
             File.WriteAllLines(e.Keys["logpath"] + "\\" + e.Keys["starttimehex"] + ".txt", lines.ToArray());
@@ -1122,10 +1126,15 @@ namespace BackupClientEngineControlLib
                 info = reg;
         }
 
+        // A stopped engine service takes its running job with it: that job never gets an end.
         public void Ctl_Ping()
         {
             if (EngineDown)
+            {
+                lock (Sync)
+                    running = null;
                 throw new COMException("The engine service is not running", unchecked((int)0x800706BA));
+            }
             lock (Sync)
                 Tick();
         }

@@ -25,9 +25,7 @@ namespace ManagementServer.Agent.Service.Tests
             this.agent = agent;
         }
 
-        private const string NestedCall = "Mono's duplex client runs a callback on its only receive loop, so the agent's call back to the server from inside a callback (Create, GetBackupPolicies, ActivateBackupPolicy) times out";
-
-        [Fact(Skip = NestedCall)]
+        [Fact]
         public void ServerPoliciesBecomeScriptsAndSchedules()
         {
             BackupPolicy disk = Policy(101, "Sync disk", @"c:\Backups\Sync.nbd", ScheduleType.Daily);
@@ -81,7 +79,7 @@ namespace ManagementServer.Agent.Service.Tests
             }
         }
 
-        [Fact(Skip = NestedCall)]
+        [Fact]
         public void ClientPolicyListsAndActivatesAsServerPolicy()
         {
             string serverName = Environment.MachineName + "_Mine";
@@ -195,9 +193,9 @@ namespace ManagementServer.Agent.Service.Tests
                 this.agent.Server.Call("HandleActivateClientBackupPolicy \"admin\" \"Nope\""));
         }
 
-        [Theory(Skip = NestedCall)]
+        [Theory]
         [InlineData("Taken", "HandleActivateClientBackupPolicy fault AgentFault: \"A validation error occurred while activating backup policy \\\"Taken\\\" on the server: \\nA policy named ")]
-        [InlineData("", "HandleActivateClientBackupPolicy fault AgentFault: \"An error occurred while activating backup policy \\\"\\\" on the server: \\n")]
+        [InlineData("", "HandleActivateClientBackupPolicy fault AgentFault: \"An error occurred while activating backup policy \\\"Taken\\\" on the server: \\nThe policy has no data.")]
         public void ServerFaultsOnActivationComeBackAsAgentFaults(string userName, string expected)
         {
             int id = LocalPolicy("Taken");

@@ -19,6 +19,8 @@ namespace ManagementServer.Agent.Service.Client
     /// </summary>
     public class CallbackFaultBehavior : BehaviorExtensionElement, IEndpointBehavior
     {
+        private ClientRuntime clientRuntime;
+
         public override Type BehaviorType
         {
             get { return typeof(CallbackFaultBehavior); }
@@ -31,12 +33,21 @@ namespace ManagementServer.Agent.Service.Client
 
         public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
         {
+            // Mono builds the channel factory from endpoint.Binding right after this: callbacks then run on
+            // their own threads (see CallbackDispatchBindingElement.cs).
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                var binding = new CustomBinding(endpoint.Binding);
+                binding.Elements.Insert(0, new CallbackDispatchBindingElement(() => this.clientRuntime.CallbackDispatchRuntime));
+                endpoint.Binding = binding;
+            }
         }
 
         public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime)
         {
             if (Type.GetType("Mono.Runtime") != null)
             {
+                this.clientRuntime = clientRuntime;
                 clientRuntime.MessageInspectors.Add(new Inspector(clientRuntime));
             }
         }

@@ -1236,7 +1236,7 @@ namespace ManagementServer.Agent.Service.Client
             backupPolicy.Settings.RunAsPassword = EncryptionUtility.Encrypt(bSettings.Settings_RunAsPassword, null);
             backupPolicy.Settings.SecretKey = EncryptionUtility.Encrypt(bSettings.Settings_SecretKey, null);
             backupPolicy.Settings.RunAfter = bSettings.Settings_BackupRunAfter;
-            backupPolicy.Settings.RunBefore = bSettings.Settings_RestoreRunBefore;
+            backupPolicy.Settings.RunBefore = bSettings.Settings_BackupRunBefore;
             backupPolicy.Settings.VirusEnabled = bSettings.Settings_VirusEnabled == VirusMode.VIRUS_FULL_SCAN;
             backupPolicy.Settings.VirusAction = bSettings.Settings_VirusAction == VirusAction.VIRUS_FOUND_IGNORE
                                                     ? VirusInfectedFileAction.IgnoreWarning
