@@ -84,6 +84,39 @@ namespace ManagementServer.Agent.Service.Tests
             throw new TimeoutException("no server line " + prefix);
         }
 
+        /// <summary>The engine schedule of that name, or null.</summary>
+        public static NS_SCHEDULE? Schedule(string name)
+        {
+            var engine = new BControlClass();
+            for (int i = 0; i < 100; i++)
+            {
+                NS_SCHEDULE schedule;
+                engine.Sch_GetByIndex(i, out schedule);
+                if (schedule.id != 0 && Text(schedule.schName) == name)
+                {
+                    return schedule;
+                }
+            }
+
+            return null;
+        }
+
+        public static string Text(ushort[] buffer)
+        {
+            return new string(buffer.TakeWhile(c => c != 0).Select(c => (char)c).ToArray());
+        }
+
+        public static ushort[] Buffer(string text, int size)
+        {
+            var buffer = new ushort[size];
+            for (int i = 0; i < text.Length; i++)
+            {
+                buffer[i] = text[i];
+            }
+
+            return buffer;
+        }
+
         public void Dispose()
         {
             this.Service.Stop();

@@ -12,6 +12,7 @@ using Xunit;
 using EngineJobType = BackupClientEngineControlLib.JobType;
 using JobType = ManagementServer.Agent.Service.AgentService.JobType;
 using LogFileType = ManagementServer.Common.LogFileType;
+using static ManagementServer.Agent.Service.Tests.AgentFixture;
 
 namespace ManagementServer.Agent.Service.Tests
 {
@@ -329,39 +330,6 @@ namespace ManagementServer.Agent.Service.Tests
                 Settings = new BackupPolicySetting(),
                 Schedule = new BackupPolicySchedule { ScheduleType = ScheduleType.Never, FirstRunDateTime = DateTime.UtcNow }
             };
-        }
-
-        /// <summary>The engine schedule of that name, or null.</summary>
-        private static NS_SCHEDULE? Schedule(string name)
-        {
-            var engine = new BControlClass();
-            for (int i = 0; i < 100; i++)
-            {
-                NS_SCHEDULE schedule;
-                engine.Sch_GetByIndex(i, out schedule);
-                if (schedule.id != 0 && Text(schedule.schName) == name)
-                {
-                    return schedule;
-                }
-            }
-
-            return null;
-        }
-
-        private static string Text(ushort[] buffer)
-        {
-            return new string(buffer.TakeWhile(c => c != 0).Select(c => (char)c).ToArray());
-        }
-
-        private static ushort[] Buffer(string text, int size)
-        {
-            var buffer = new ushort[size];
-            for (int i = 0; i < text.Length; i++)
-            {
-                buffer[i] = text[i];
-            }
-
-            return buffer;
         }
     }
 }

@@ -8,6 +8,7 @@ using ManagementServer.Agent.Service.Client;
 using ManagementServer.Stub;
 using Xunit;
 using JobType = BackupClientEngineControlLib.JobType;
+using static ManagementServer.Agent.Service.Tests.AgentFixture;
 
 namespace ManagementServer.Agent.Service.Tests
 {
@@ -302,39 +303,6 @@ namespace ManagementServer.Agent.Service.Tests
             }
 
             return selections.ToArray();
-        }
-
-        /// <summary>The engine schedule of that name, or null.</summary>
-        private static NS_SCHEDULE? Schedule(string name)
-        {
-            var engine = new BControlClass();
-            for (int i = 0; i < 100; i++)
-            {
-                NS_SCHEDULE schedule;
-                engine.Sch_GetByIndex(i, out schedule);
-                if (schedule.id != 0 && Text(schedule.schName) == name)
-                {
-                    return schedule;
-                }
-            }
-
-            return null;
-        }
-
-        private static string Text(ushort[] buffer)
-        {
-            return new string(buffer.TakeWhile(c => c != 0).Select(c => (char)c).ToArray());
-        }
-
-        private static ushort[] Buffer(string text, int size)
-        {
-            var buffer = new ushort[size];
-            for (int i = 0; i < text.Length; i++)
-            {
-                buffer[i] = text[i];
-            }
-
-            return buffer;
         }
     }
 }

@@ -20,15 +20,17 @@ namespace ManagementServer.Agent.Service.Client
         private static readonly Type ProcessorType = typeof(DispatchRuntime).Assembly.GetType("System.ServiceModel.Dispatcher.InputOrReplyRequestProcessor");
 
         private readonly Func<DispatchRuntime> callbackDispatchRuntime;
+        private readonly Action connectionBroken;
 
-        public CallbackDispatchBindingElement(Func<DispatchRuntime> callbackDispatchRuntime)
+        public CallbackDispatchBindingElement(Func<DispatchRuntime> callbackDispatchRuntime, Action connectionBroken)
         {
             this.callbackDispatchRuntime = callbackDispatchRuntime;
+            this.connectionBroken = connectionBroken;
         }
 
         public override BindingElement Clone()
         {
-            return new CallbackDispatchBindingElement(this.callbackDispatchRuntime);
+            return new CallbackDispatchBindingElement(this.callbackDispatchRuntime, this.connectionBroken);
         }
 
         public override T GetProperty<T>(BindingContext context)
@@ -43,18 +45,20 @@ namespace ManagementServer.Agent.Service.Client
 
         public override IChannelFactory<TChannel> BuildChannelFactory<TChannel>(BindingContext context)
         {
-            return (IChannelFactory<TChannel>)new Factory(context.BuildInnerChannelFactory<IDuplexSessionChannel>(), this.callbackDispatchRuntime);
+            return (IChannelFactory<TChannel>)new Factory(context.BuildInnerChannelFactory<IDuplexSessionChannel>(), this.callbackDispatchRuntime, this.connectionBroken);
         }
 
         private class Factory : ChannelFactoryBase<IDuplexSessionChannel>
         {
             private readonly IChannelFactory<IDuplexSessionChannel> inner;
             private readonly Func<DispatchRuntime> callbackDispatchRuntime;
+            private readonly Action connectionBroken;
 
-            public Factory(IChannelFactory<IDuplexSessionChannel> inner, Func<DispatchRuntime> callbackDispatchRuntime)
+            public Factory(IChannelFactory<IDuplexSessionChannel> inner, Func<DispatchRuntime> callbackDispatchRuntime, Action connectionBroken)
             {
                 this.inner = inner;
                 this.callbackDispatchRuntime = callbackDispatchRuntime;
+                this.connectionBroken = connectionBroken;
             }
 
             public override T GetProperty<T>()
@@ -64,7 +68,7 @@ namespace ManagementServer.Agent.Service.Client
 
             protected override IDuplexSessionChannel OnCreateChannel(EndpointAddress address, Uri via)
             {
-                return new Channel(this, this.inner.CreateChannel(address, via), this.callbackDispatchRuntime);
+                return new Channel(this, this.inner.CreateChannel(address, via), this.callbackDispatchRuntime, this.connectionBroken);
             }
 
             protected override void OnOpen(TimeSpan timeout)
@@ -99,13 +103,15 @@ namespace ManagementServer.Agent.Service.Client
         {
             private readonly IDuplexSessionChannel inner;
             private readonly Func<DispatchRuntime> callbackDispatchRuntime;
+            private readonly Action connectionBroken;
             private readonly object sendGate = new object();
 
-            public Channel(ChannelManagerBase manager, IDuplexSessionChannel inner, Func<DispatchRuntime> callbackDispatchRuntime)
+            public Channel(ChannelManagerBase manager, IDuplexSessionChannel inner, Func<DispatchRuntime> callbackDispatchRuntime, Action connectionBroken)
                 : base(manager)
             {
                 this.inner = inner;
                 this.callbackDispatchRuntime = callbackDispatchRuntime;
+                this.connectionBroken = connectionBroken;
             }
 
             public IDuplexSession Session
@@ -135,10 +141,26 @@ namespace ManagementServer.Agent.Service.Client
 
             public bool TryReceive(TimeSpan timeout, out Message message)
             {
-                // Mono's loop reads with TryReceive only; on false it reads again.
-                if (!this.inner.TryReceive(timeout, out message) || message == null)
+                // Mono's loop reads with TryReceive only; on false it reads again. A connection the server
+                // closed (the read then ends before its timeout, or throws) faults the client channel, as the
+                // .NET Framework does.
+                DateTime start = DateTime.UtcNow;
+                try
                 {
-                    return false;
+                    if (!this.inner.TryReceive(timeout, out message) || message == null)
+                    {
+                        if (DateTime.UtcNow - start < timeout && this.State == CommunicationState.Opened)
+                        {
+                            this.connectionBroken();
+                        }
+
+                        return false;
+                    }
+                }
+                catch (Exception) when (this.State == CommunicationState.Opened)
+                {
+                    this.connectionBroken();
+                    throw;
                 }
 
                 DispatchRuntime dispatchRuntime = this.callbackDispatchRuntime();

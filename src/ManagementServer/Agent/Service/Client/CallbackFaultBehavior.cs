@@ -20,6 +20,7 @@ namespace ManagementServer.Agent.Service.Client
     public class CallbackFaultBehavior : BehaviorExtensionElement, IEndpointBehavior
     {
         private ClientRuntime clientRuntime;
+        private IClientChannel clientChannel;
 
         public override Type BehaviorType
         {
@@ -38,7 +39,7 @@ namespace ManagementServer.Agent.Service.Client
             if (Type.GetType("Mono.Runtime") != null)
             {
                 var binding = new CustomBinding(endpoint.Binding);
-                binding.Elements.Insert(0, new CallbackDispatchBindingElement(() => this.clientRuntime.CallbackDispatchRuntime));
+                binding.Elements.Insert(0, new CallbackDispatchBindingElement(() => this.clientRuntime.CallbackDispatchRuntime, this.FaultClientChannel));
                 endpoint.Binding = binding;
             }
         }
@@ -48,7 +49,20 @@ namespace ManagementServer.Agent.Service.Client
             if (Type.GetType("Mono.Runtime") != null)
             {
                 this.clientRuntime = clientRuntime;
-                clientRuntime.MessageInspectors.Add(new Inspector(clientRuntime));
+                clientRuntime.MessageInspectors.Add(new Inspector(this));
+            }
+        }
+
+        /// <summary>
+        /// Mono leaves the client channel Opened when its connection breaks; the .NET Framework faults it, and
+        /// AgentServiceClientSingleton.Create builds a new client (and subscribes again) only for a faulted one.
+        /// </summary>
+        private void FaultClientChannel()
+        {
+            var communicationObject = this.clientChannel as CommunicationObject;
+            if (communicationObject != null && communicationObject.State == CommunicationState.Opened)
+            {
+                typeof(CommunicationObject).GetMethod("Fault", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(communicationObject, null);
             }
         }
 
@@ -62,16 +76,17 @@ namespace ManagementServer.Agent.Service.Client
 
         private class Inspector : IClientMessageInspector
         {
-            private readonly ClientRuntime clientRuntime;
+            private readonly CallbackFaultBehavior behavior;
 
-            public Inspector(ClientRuntime clientRuntime)
+            public Inspector(CallbackFaultBehavior behavior)
             {
-                this.clientRuntime = clientRuntime;
+                this.behavior = behavior;
             }
 
             public object BeforeSendRequest(ref Message request, IClientChannel channel)
             {
-                DispatchRuntime dispatchRuntime = this.clientRuntime.CallbackDispatchRuntime;
+                this.behavior.clientChannel = channel;
+                DispatchRuntime dispatchRuntime = this.behavior.clientRuntime.CallbackDispatchRuntime;
                 lock (dispatchRuntime)
                 {
                     foreach (DispatchOperation operation in dispatchRuntime.Operations)
