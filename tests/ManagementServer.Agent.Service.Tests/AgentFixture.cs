@@ -3,9 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Runtime.Serialization;
+using System.Runtime.Serialization.Json;
+using System.Text;
 using System.Threading;
 using BackupClientEngineControlLib;
 using ManagementServer.Agent.Service;
+using ManagementServer.Agent.Service.Client;
 using ManagementServer.Stub;
 using Xunit;
 
@@ -82,6 +85,27 @@ namespace ManagementServer.Agent.Service.Tests
             }
 
             throw new TimeoutException("no server line " + prefix);
+        }
+
+        /// <summary>One status pass: the agent's timer handler, ten ticks.</summary>
+        public static void Pass()
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                AgentServiceClientSingleton.Instance.OnElapsedTime(null, null);
+            }
+        }
+
+        /// <summary>The value of a server line "Operation returned json".</summary>
+        public static T Result<T>(string line)
+        {
+            string operation = line.Split(' ')[0];
+            Assert.StartsWith(operation + " returned ", line);
+            using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(line.Substring(operation.Length + 10))))
+            {
+                Type[] knownTypes = { typeof(AgentService.Job), typeof(AgentService.VirtualObject), typeof(AgentService.Hypervisor) };
+                return (T)new DataContractJsonSerializer(typeof(T), knownTypes).ReadObject(stream);
+            }
         }
 
         /// <summary>The engine schedule of that name, or null.</summary>

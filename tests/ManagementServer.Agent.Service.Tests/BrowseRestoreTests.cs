@@ -10,6 +10,7 @@ using ManagementServer.Encryption;
 using ManagementServer.Stub;
 using Xunit;
 using JobType = ManagementServer.Agent.Service.AgentService.JobType;
+using static ManagementServer.Agent.Service.Tests.AgentFixture;
 
 namespace ManagementServer.Agent.Service.Tests
 {
@@ -239,15 +240,6 @@ namespace ManagementServer.Agent.Service.Tests
             return new FileInfo(path).FullName;
         }
 
-        /// <summary>One status pass: the agent's timer handler, ten ticks.</summary>
-        private static void Pass()
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                AgentServiceClientSingleton.Instance.OnElapsedTime(null, null);
-            }
-        }
-
         private int Restores()
         {
             lock (this.agent.Server.JobHistories)
@@ -280,13 +272,7 @@ namespace ManagementServer.Agent.Service.Tests
 
         private T Call<T>(string line)
         {
-            string operation = line.Split(' ')[0];
-            string reply = this.agent.Server.Call(line);
-            Assert.StartsWith(operation + " returned ", reply);
-            using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(reply.Substring(operation.Length + 10))))
-            {
-                return (T)new DataContractJsonSerializer(typeof(T)).ReadObject(stream);
-            }
+            return Result<T>(this.agent.Server.Call(line));
         }
     }
 }

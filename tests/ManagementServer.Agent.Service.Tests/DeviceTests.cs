@@ -10,6 +10,7 @@ using ManagementServer.Agent.Service.Client;
 using ManagementServer.Encryption;
 using ManagementServer.Stub;
 using Xunit;
+using static ManagementServer.Agent.Service.Tests.AgentFixture;
 
 namespace ManagementServer.Agent.Service.Tests
 {
@@ -341,12 +342,7 @@ namespace ManagementServer.Agent.Service.Tests
 
         private T Call<T>(string operation, params AgentDevice[] devices)
         {
-            string line = this.CallLine(operation, devices);
-            Assert.StartsWith(operation + " returned ", line);
-            using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(line.Substring(operation.Length + 10))))
-            {
-                return (T)new DataContractJsonSerializer(typeof(T)).ReadObject(stream);
-            }
+            return Result<T>(this.CallLine(operation, devices));
         }
 
         // Runs the settings exchange again as the agent's init does; returns where the server's lines stood.

@@ -249,15 +249,6 @@ namespace ManagementServer.Agent.Service.Tests
             get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
         }
 
-        /// <summary>One status pass: the agent's timer handler, ten ticks.</summary>
-        private static void Pass()
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                AgentServiceClientSingleton.Instance.OnElapsedTime(null, null);
-            }
-        }
-
         /// <summary>
         /// Starts a backup of \cmc\name.nbk in the engine: a script of the test's own that selects a folder (true),
         /// only deselects one (false: it ends with a warning), or none written (null: a synced policy's, or none and

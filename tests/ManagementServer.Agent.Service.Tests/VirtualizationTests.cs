@@ -11,6 +11,7 @@ using ManagementServer.Encryption;
 using ManagementServer.Stub;
 using Xunit;
 using JobType = ManagementServer.Agent.Service.AgentService.JobType;
+using static ManagementServer.Agent.Service.Tests.AgentFixture;
 
 namespace ManagementServer.Agent.Service.Tests
 {
@@ -329,27 +330,9 @@ namespace ManagementServer.Agent.Service.Tests
             return this.agent.Server.Call(operation + string.Concat(args.Select((a, i) => " " + StubServer.ToJson(a, parameters[i].ParameterType))));
         }
 
-        private static T Result<T>(string line)
-        {
-            Assert.Contains(" returned ", line);
-            using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(line.Substring(line.IndexOf(" returned ", StringComparison.Ordinal) + 10))))
-            {
-                return (T)new DataContractJsonSerializer(typeof(T), new[] { typeof(Job), typeof(VirtualObject), typeof(Hypervisor) }).ReadObject(stream);
-            }
-        }
-
         private static string Json<T>(T value)
         {
             return StubServer.ToJson(value, typeof(T));
-        }
-
-        /// <summary>One status pass: the agent's timer handler, ten ticks.</summary>
-        private static void Pass()
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                AgentServiceClientSingleton.Instance.OnElapsedTime(null, null);
-            }
         }
 
         private JobHistory History(string jobName)
