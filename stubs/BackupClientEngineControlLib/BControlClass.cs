@@ -3,10 +3,10 @@
 // it (hypervisors, machines, VM jobs, schedules, devices, environment-variable tables, registration
 // info) and answers later calls from that. What only an engine knows (disks and DR paths, media,
 // sessions and their objects, plug-ins, each hypervisor's machines, datastores and folders, client
-// details, users) comes from a seed file: $BACKUP_ENGINE_SEED, or LoadSeed(path), or seed.xml beside
-// this assembly. No backup, restore, mount or hypervisor connection is made: a started job ends at once
-// (unless a test holds it running, or the seed's JobSeconds keeps it running for that long), adds a
-// log-database entry and writes a plain-text log file.
+// details, users, client-made schedules and their scripts) comes from a seed file: $BACKUP_ENGINE_SEED,
+// or LoadSeed(path), or seed.xml beside this assembly. No backup, restore, mount or hypervisor
+// connection is made: a started job ends at once (unless a test holds it running, or the seed's
+// JobSeconds keeps it running for that long), adds a log-database entry and writes a plain-text log file.
 // Failures follow the callers' checks: 0 in the failure out-value with a message, or a COMException
 // whose HRESULT low word is the code Support.HandleComException decodes (gaps/engine.md section 5).
 
@@ -119,6 +119,27 @@ namespace BackupClientEngineControlLib
                         Id = ++nextId, Sdd = 1, Name = A(d, "Name"), ClassId = A(d, "ClassId"), FileSys = A(d, "FileSystem"),
                         Type = (NsMediaType)Enum.Parse(typeof(NsMediaType), A(d, "Type")), Total = L(d, "Total"), Free = L(d, "Free")
                     });
+                // Client-made schedules, as the engine's own user interface adds them: one attribute per
+                // NS_SCHEDULE field; the text, when there is one, is the script's "key=value" lines.
+                foreach (XElement s in seed.Elements("Schedule"))
+                {
+                    object schedule = new NS_SCHEDULE();
+                    string[] days = A(s, "dayOfWeekMask").Split(',');
+                    foreach (var field in typeof(NS_SCHEDULE).GetFields().Where(f => f.Name != "id"))
+                        field.SetValue(schedule, field.FieldType == typeof(ushort[]) ? Z(A(s, field.Name))
+                            : field.FieldType == typeof(int[]) ? Enumerable.Range(0, 7).Select(i => i < days.Length && days[i] != "" ? int.Parse(days[i]) : 0).ToArray()
+                            : field.FieldType.IsEnum ? Enum.Parse(field.FieldType, A(s, field.Name, "0"))
+                            : Convert.ChangeType(L(s, field.Name), field.FieldType));
+                    NS_SCHEDULE added = (NS_SCHEDULE)schedule;
+                    int id;
+                    new BControlClass().Sch_Add(ref added, out id);
+                    if (s.Value.Trim() != "")
+                    {
+                        var script = new FileInfo(BSettingsClass.ScriptFile(A(s, "scriptPath"), SettingsType.ST_SYNC));
+                        script.Directory.Create();
+                        File.WriteAllLines(script.FullName, s.Value.Split('\n').Select(l => l.Trim()).Where(l => l != ""));
+                    }
+                }
             }
         }
 
