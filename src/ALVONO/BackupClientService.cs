@@ -31,10 +31,11 @@ namespace ALVONO
                     {
                         if (instance == null)
                         {
-                            instance = new BackupClientService();
-                            // Runs inside the lock, so a second caller waits until the objects are
-                            // set up.
-                            instance.InitObjects();
+                            var service = new BackupClientService();
+                            // Runs inside the lock and before the field is set, so no caller sees
+                            // the service until its objects are set up.
+                            service.InitObjects();
+                            instance = service;
                         }
                     }
                 }

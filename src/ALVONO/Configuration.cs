@@ -976,12 +976,12 @@ namespace ALVONO
                         catch (HypervisorDoesNotExistException)
                         {
                             visors = GetHyperVisors();
-                            if (!string.IsNullOrEmpty(path))
+                            if (!string.IsNullOrEmpty(path) && path.Contains(@"\"))
                             {
                                 // The fallback matches the hypervisor Name against the part of the
                                 // backup Path before the first backslash. For example,
-                                // "HOST01\vm1" gives "HOST01". A path with no backslash makes
-                                // IndexOf return -1, and Substring then throws.
+                                // "HOST01\vm1" gives "HOST01". A path with no backslash leaves the
+                                // hypervisor unresolved.
                                 hv = visors.SingleOrDefault(item => item.Name == path.Substring(0, path.IndexOf(@"\", StringComparison.Ordinal)));
                             }
                         }
@@ -1103,32 +1103,37 @@ namespace ALVONO
                 GCHandle pinnedArray = GCHandle.Alloc(outDeviceData.data, GCHandleType.Pinned);
                 // The pinned handle gives a fixed address for the raw device data buffer so it can
                 // be read as a NetworkDeviceData structure; the handle is released at the end of
-                // each pass of the loop.
-                NetworkDeviceData netData = (NetworkDeviceData)Marshal.PtrToStructure(pinnedArray.AddrOfPinnedObject(), typeof(NetworkDeviceData));
-
-                // Build our device path and compare
-                string[] devicePathSplit = netData.Path.Split(new[] { @"\" }, StringSplitOptions.RemoveEmptyEntries);
-                // Only the first two path segments are kept, so the device root is the server plus
-                // at most one share. For example, "\\srv\share\dir" becomes "\\srv\share".
-                string devicePath = System.IO.Path.Combine(@"\\", devicePathSplit[0]);
-                if (devicePathSplit.Length > 1)
+                // each pass of the loop, also when the pass throws.
+                try
                 {
-                    devicePath = System.IO.Path.Combine(devicePath, devicePathSplit[1]);
-                }
+                    NetworkDeviceData netData = (NetworkDeviceData)Marshal.PtrToStructure(pinnedArray.AddrOfPinnedObject(), typeof(NetworkDeviceData));
 
-                // Check if the specified path begins with our device path - if so save our credentials
-                if (path.StartsWith(devicePath))
+                    // Build our device path and compare
+                    string[] devicePathSplit = netData.Path.Split(new[] { @"\" }, StringSplitOptions.RemoveEmptyEntries);
+                    // Only the first two path segments are kept, so the device root is the server plus
+                    // at most one share. For example, "\\srv\share\dir" becomes "\\srv\share".
+                    string devicePath = System.IO.Path.Combine(@"\\", devicePathSplit[0]);
+                    if (devicePathSplit.Length > 1)
+                    {
+                        devicePath = System.IO.Path.Combine(devicePath, devicePathSplit[1]);
+                    }
+
+                    // Check if the specified path is our device path or lies below it - if so save our credentials
+                    if (path.StartsWith(devicePath, StringComparison.OrdinalIgnoreCase) && (path.Length == devicePath.Length || path[devicePath.Length] == '\\'))
+                    {
+                        credentials = new CredentialsAsSpecifiedUser
+                                            {
+                                                Domain = netData.Domain,
+                                                User = netData.Username,
+                                                Password = netData.Password
+                                            };
+                    }
+                }
+                finally
                 {
-                    credentials = new CredentialsAsSpecifiedUser
-                                        {
-                                            Domain = netData.Domain,
-                                            User = netData.Username,
-                                            Password = netData.Password
-                                        };
+                    // Release the handle on the object we pinned
+                    pinnedArray.Free();
                 }
-
-                // Release the handle on the object we pinned
-                pinnedArray.Free();
             }
         }
 

@@ -633,6 +633,7 @@ namespace ALVONO
             EmailNotificationSettings.SenderEmailAddress = useAutomaticEmailNotificationService ? null : emailNotificationSettings.SenderEmailAddress;
             EmailNotificationSettings.SendTo = emailNotificationSettings.SendTo;
             EmailNotificationSettings.SendCc = emailNotificationSettings.SendCc;
+            EmailNotificationSettings.Subject = emailNotificationSettings.Subject;
             EmailNotificationSettings.Retries = emailNotificationSettings.Retries;
             EmailNotificationSettings.TimeoutIntervalSeconds = emailNotificationSettings.TimeoutIntervalSeconds;
             EmailNotificationSettings.AttachLog = emailNotificationSettings.AttachLog;

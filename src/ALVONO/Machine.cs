@@ -304,10 +304,8 @@ namespace ALVONO
 
         public void RemoveJob(IJob job)
         {
-            // job.ID is read before the null check on job, so a null job fails here with a
-            // NullReferenceException rather than JobNullError.
-            AlvonoException.PreconditionNotEmpty(job.ID, Strings.JobIDEmptyError);
             AlvonoException.PreconditionNotNull(job, Strings.JobNullError);
+            AlvonoException.PreconditionNotEmpty(job.ID, Strings.JobIDEmptyError);
             AlvonoException.PreconditionNotNull(HyperVisor, Strings.HyperVisorNullError);
             AlvonoException.PreconditionNotNull(HyperVisor.Configuration, Strings.ConfigurationNullError);
             AlvonoException.PreconditionNotNull(Engine, Strings.EngineNullError);
