@@ -48,6 +48,10 @@ namespace ManagementServer.Agent.Service.Tests
                 BackupSourceObject[] docs = this.Call<BackupSourceObject[]>("HandleGetBackupSourceObjects " + Json(tree + "\\Docs") + " 0");
                 Assert.Equal("Sub|Folder", docs[0].Name + "|" + docs[0].Type);
                 Assert.Equal(new[] { "Daily.nbd", "a.txt" }.OrderBy(n => n), docs.Skip(1).Select(o => o.Name).OrderBy(n => n));
+
+                // The same folder as a UNC path ("\\:\agent-tests-..." under MONO_IOMAP=all) is listed below Network.
+                BackupSourceObject[] unc = this.Call<BackupSourceObject[]>("HandleGetBackupSourceObjects " + Json(@"\\" + tree.Substring(1)) + " 0");
+                Assert.Equal(new[] { "Docs", "top.nbd" }, unc.Select(o => o.Name));
             }
             finally
             {
@@ -177,6 +181,7 @@ namespace ManagementServer.Agent.Service.Tests
             Assert.Contains("Settings_RestoreRedirect=" + this.agent.Folder, script);
             Assert.Contains("Settings_SessionName=Docs 1", script);
             Assert.Contains("Settings_SecretKey=docs-key", script);
+            Assert.Contains("Settings_VirusAction=" + (int)VirusAction.VIR_IGNORED, script);
 
             Pass();
             Assert.Equal(reported + 1, this.Restores());

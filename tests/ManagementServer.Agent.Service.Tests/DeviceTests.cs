@@ -143,12 +143,16 @@ namespace ManagementServer.Agent.Service.Tests
         {
             var share = this.Share("Pending share", "pending1");
             AgentXspDevice xsp = this.Xsp();
+            var gone = this.Share("Gone share", "gone");
             share.AgentDeviceId = 9016;
             xsp.AgentDeviceId = 9008;
+            gone.AgentDeviceId = 9017;
             share.DeviceStatusType = xsp.DeviceStatusType = ManagementServer.Common.DeviceStatusType.AddDevicePending;
+            gone.DeviceStatusType = ManagementServer.Common.DeviceStatusType.DeleteDevicePending;
+            gone.IsDeleted = true;
             lock (this.agent.Server.Data)
             {
-                this.agent.Server.Data.Devices.AddRange(new AgentDevice[] { share, xsp });
+                this.agent.Server.Data.Devices.AddRange(new AgentDevice[] { share, xsp, gone });
             }
 
             try
@@ -156,6 +160,7 @@ namespace ManagementServer.Agent.Service.Tests
                 int seen = this.Exchange();
                 Assert.EndsWith(" 16 9016 \"Success\" \"Successfully added by agent.\"", this.StatusLine(seen, 9016));
                 Assert.EndsWith(" 8 9008 \"Success\" \"Successfully added by agent.\"", this.StatusLine(seen, 9008));
+                Assert.EndsWith(" 16 9017 \"Success\" \"The device is not found on the agent.\"", this.StatusLine(seen, 9017));
 
                 share.Path = this.Folder("pending2");
                 share.DeviceStatusType = ManagementServer.Common.DeviceStatusType.UpdateDevicePending;
@@ -170,10 +175,10 @@ namespace ManagementServer.Agent.Service.Tests
             {
                 lock (this.agent.Server.Data)
                 {
-                    this.agent.Server.Data.Devices.RemoveAll(d => d.AgentDeviceId == 9016 || d.AgentDeviceId == 9008);
+                    this.agent.Server.Data.Devices.RemoveAll(d => d.AgentDeviceId == 9016 || d.AgentDeviceId == 9008 || d.AgentDeviceId == 9017);
                 }
 
-                this.Remove(xsp, share);
+                this.Remove(xsp, share, gone);
             }
         }
 

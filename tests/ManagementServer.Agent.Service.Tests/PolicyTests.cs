@@ -118,6 +118,8 @@ namespace ManagementServer.Agent.Service.Tests
         [InlineData(@"[NET]", "Backups share", "Backups share")]
         [InlineData(@"[DISK]E:\<BACKUPDIR>", "E:\\", @"E:\$Env Variable.item.0$")]
         [InlineData(@"[DISK]<BACKUPDIR>\Backups", "C:\\", @"$Env Variable.item.0$\Backups")]
+        [InlineData(@"[DISK]", "C:\\", "C:\\")]
+        [InlineData(@"[DISK]Z:\<BACKUPDIR>", "C:\\", @"Z:\$Env Variable.item.0$")]
         [InlineData(@"[TAPE]", null, null)]
         [InlineData(@"[DISK", null, null)]
         [InlineData(@"Z:\Backups", null, null)]

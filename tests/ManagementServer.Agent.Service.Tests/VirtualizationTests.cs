@@ -164,9 +164,9 @@ namespace ManagementServer.Agent.Service.Tests
             new OneTimeTrigger { StartDateTime = Start },
             new MinutesAndSecondsTrigger { StartDateTime = Start, Minutes = 5, Seconds = 30 },
             new HourlyTrigger { StartDateTime = Start, Hours = 2 },
-            new DailyTrigger { StartDateTime = Start, DaysOfWeek = DaysOfWeek.Sunday | DaysOfWeek.Wednesday | DaysOfWeek.Saturday },
+            new DailyTrigger { StartDateTime = Start, Days = 2, DaysOfWeek = DaysOfWeek.Sunday | DaysOfWeek.Wednesday | DaysOfWeek.Saturday },
             new WeeklyTrigger { StartDateTime = Start, Weeks = 3 },
-            new MonthlyTrigger { StartDateTime = Start },
+            new MonthlyTrigger { StartDateTime = Start, DayOfMonth = 15, Months = 2 },
             new NoTrigger(),
         };
 
@@ -225,6 +225,13 @@ namespace ManagementServer.Agent.Service.Tests
                 Assert.StartsWith("AddJob fault VirtualMachineNotFoundFault: ", this.Call("AddJob", job));
 
                 id = Result<long>(this.Call("AddJob", Job(typeof(VMwareVirtualMachineFileLevelBackupJob), vc)));
+                // A schedule step that fails on update leaves the job in place.
+                VirtualMachineBackupJob unscheduled = Job(typeof(VMwareVirtualMachineFileLevelBackupJob), vc);
+                unscheduled.JobId = id;
+                unscheduled.Trigger = new Trigger();
+                Assert.StartsWith("UpdateJob fault AgentFault: \"Unknown Trigger", this.Call("UpdateJob", unscheduled));
+                Assert.StartsWith("GetJob returned", this.Call("GetJob", id));
+
                 BControlClass.HoldJobs = true;
                 this.Call("StartBackupJob", id);
                 Assert.StartsWith("StartBackupJob fault JobInProgressFault: ", this.Call("StartBackupJob", id));

@@ -7,12 +7,12 @@ using ManagementServer.Encryption;
 namespace ManagementServer.Common
 {
     /// <summary>
-    /// The inspector is static, so every behavior instance shares the credentials of the most
-    /// recent constructor call.
+    /// Each behavior instance has its own inspector, with the credentials given to its
+    /// constructor.
     /// </summary>
     public class ClientCultureInfoBehavior : IEndpointBehavior
     {
-        private static ClientCultureInfoInspector inspector;
+        private ClientCultureInfoInspector inspector;
         private string Username { get; set; }
         private string Password { get; set; }
 

@@ -1711,7 +1711,7 @@ namespace ManagementServer.Agent.Service.Client
             }
             else
             {
-            alvonoReplication.Destination = hypervisorFactory.CreateVMware(configuration);
+            alvonoReplication.Destination = hypervisorFactory.CreateHyperV(configuration);
             alvonoReplication.Destination.ID =
                     ((VirtualMachineReplicationBackupDestination) ((HyperVVirtualMachineReplicationBackupJob) job).Destination).
                     HypervisorId.ToStringWithoutCurlyBracesAndHyphens();
@@ -1828,8 +1828,8 @@ namespace ManagementServer.Agent.Service.Client
             machine.UpdateJob(alvonoJob,settingsFactory.CreateSettings());
         }
         
-        // The job is saved before its schedule. If any schedule step fails, the catch removes the
-        // job from the machine, including one that was just updated.
+        // The job is saved before its schedule. If any schedule step fails, the catch removes a
+        // job that was just added; an updated job stays on the machine.
         try
         {
             var triggerType = Schedule.RepeatTypeEnum.SM_RUN_ONCE;
@@ -1840,6 +1840,9 @@ namespace ManagementServer.Agent.Service.Client
             int intervalMinutes = 0;
             int intervalWeeks = 0;
             int intervalSeconds = 0;
+            int intervalDays = 0;
+            int intervalMonthDays = 0;
+            int intervalMonths = 0;
             Schedule existingSchedule = null;
 
             if (!isAdd)
@@ -1866,6 +1869,7 @@ namespace ManagementServer.Agent.Service.Client
             {
                 triggerType = Schedule.RepeatTypeEnum.SM_RUN_DAILY;
                 startDateTime = ((DailyTrigger) trigger).StartDateTime;
+                intervalDays = ((DailyTrigger) trigger).Days;
                 DaysOfWeek days = ((DailyTrigger)trigger).DaysOfWeek;
                 // Index 0 is Sunday through index 6 Saturday, matching the bit order read in
                 // ConvertAlvonoJobToVirtualMachineBackupJob.
@@ -1889,6 +1893,8 @@ namespace ManagementServer.Agent.Service.Client
                 triggerType = Schedule.RepeatTypeEnum.SM_RUN_MONTHLY;
                 var itemTrigger = (MonthlyTrigger)trigger;
                 startDateTime = itemTrigger.StartDateTime;
+                intervalMonthDays = itemTrigger.DayOfMonth;
+                intervalMonths = itemTrigger.Months;
                 }
             else if (trigger is OneTimeTrigger)
             {
@@ -1920,11 +1926,11 @@ namespace ManagementServer.Agent.Service.Client
                                        StartDateTime = startDateTime,
                                        RepeatType = triggerType,
                                        DayOfWeekMask = dayOfWeek,
-                                       IntervalDays = 0,
+                                       IntervalDays = intervalDays,
                                        IntervalHours = intervalHours,
                                        IntervalMinutes = intervalMinutes,
-                                       IntervalMonthDays = 0,
-                                       IntervalMonths = 0,
+                                       IntervalMonthDays = intervalMonthDays,
+                                       IntervalMonths = intervalMonths,
                                        IntervalSeconds = intervalSeconds,
                                        IntervalWeeks = intervalWeeks
                                    };
@@ -1960,7 +1966,10 @@ namespace ManagementServer.Agent.Service.Client
             logger.Error(exception);
             try
             {
-                machine.RemoveJob(alvonoJob);
+                if (isAdd)
+                {
+                    machine.RemoveJob(alvonoJob);
+                }
             }
             catch(Exception innerException)
             {

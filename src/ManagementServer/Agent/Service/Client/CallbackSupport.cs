@@ -1161,8 +1161,8 @@ namespace ManagementServer.Agent.Service.Client
                             }
                             catch
                             {
-                                BackupClientService.Engine.Sds_ReleaseFind(sessionFilter);
                             }
+                            BackupClientService.Engine.Sds_ReleaseFind(sessionFilter);
                             // Only the first media whose name matches is searched for sessions.
                             // Later media with the same name are never visited.
                             BackupClientService.Engine.Sds_FindMediaClose(mediaFilter);
@@ -1179,8 +1179,8 @@ namespace ManagementServer.Agent.Service.Client
             }
             catch
             {
-                BackupClientService.Engine.Sds_ReleaseFind(mediaFilter);
             }
+            BackupClientService.Engine.Sds_ReleaseFind(mediaFilter);
         }
 
         /// <summary>
@@ -1250,8 +1250,8 @@ namespace ManagementServer.Agent.Service.Client
                             }
                             catch
                             {
-                                BackupClientService.Engine.Sds_ReleaseFind(sessionFilter);
                             }
+                            BackupClientService.Engine.Sds_ReleaseFind(sessionFilter);
                             BackupClientService.Engine.Sds_FindMediaClose(mediaFilter);
                             break;
                         }
@@ -1265,8 +1265,8 @@ namespace ManagementServer.Agent.Service.Client
             }
             catch
             {
-                BackupClientService.Engine.Sds_ReleaseFind(mediaFilter);
             }
+            BackupClientService.Engine.Sds_ReleaseFind(mediaFilter);
             return ret;
         }
 
@@ -1345,9 +1345,9 @@ namespace ManagementServer.Agent.Service.Client
                 settings.Settings_RestoreRunAfter = restorePolicy.Settings.RunAfter;
                 settings.Settings_SecretKey = restorePolicy.Settings.SecretKey;
                 settings.Settings_VirusEnabled = (restorePolicy.Settings.VirusEnabled ? VirusMode.VMODE_ENABLED : VirusMode.VMODE_DISABLED);
-                // Maps the console's enum onto the engine's two virus actions. The exact pairing
-                // must be kept as written, since the engine reads it directly.
-                settings.Settings_VirusAction = (restorePolicy.Settings.VirusAction == VirusInfectedFileAction.IgnoreWarning ? VirusAction.VIR_DELETED : VirusAction.VIR_IGNORED);
+                // Maps the console's enum onto the engine's two virus actions: ignore-with-warning
+                // keeps infected files (VIR_IGNORED), skip drops them (VIR_DELETED).
+                settings.Settings_VirusAction = (restorePolicy.Settings.VirusAction == VirusInfectedFileAction.IgnoreWarning ? VirusAction.VIR_IGNORED : VirusAction.VIR_DELETED);
                 settings.Settings_RunAsLoggedIn = (restorePolicy.Settings.RunAsLoggedIn ? 1 : 0);
                 settings.Settings_RunAsUser = restorePolicy.Settings.RunAsUser;
                 settings.Settings_RunAsDomain = restorePolicy.Settings.RunAsDomain;
@@ -1542,8 +1542,8 @@ namespace ManagementServer.Agent.Service.Client
             }
             catch
             {
-                BackupClientService.Engine.Sds_ReleaseFind(mediaFilter);
             }
+            BackupClientService.Engine.Sds_ReleaseFind(mediaFilter);
         }
 
         /// <summary>

@@ -273,7 +273,7 @@ namespace ManagementServer.Agent.Service.Client
 
 				if (testDeviceFlag)
 				{
-					changeFlags = 0;
+					changeFlags = 1;
 					// Uses the existing device's id and engine handle, so the engine updates this
 					// device rather than creating a new one.
 					deviceId = device.deviceId;
@@ -289,7 +289,7 @@ namespace ManagementServer.Agent.Service.Client
                     }
 				}
 
-				changeFlags = 0;
+				changeFlags = 1;
 				deviceId = device.deviceId;
 
                 // Update device.
@@ -458,6 +458,7 @@ namespace ManagementServer.Agent.Service.Client
 			{
                 var message = string.Format("Error reading device configuration data: {0}", exc.Message);
 				logger.Error(message);
+				throw;
 			}
 		}
 
@@ -552,8 +553,9 @@ namespace ManagementServer.Agent.Service.Client
 							deviceType = 8;
 
 							// An existing xSP device is updated or deleted whatever its name. With
-							// no xSP device, or more than one, CreateDevice is called instead.
-							if (GetDeviceCount(deviceType) == 1)
+							// no xSP device, or more than one, CreateDevice is called instead, except
+							// for a delete, which DeleteDevice settles.
+							if (GetDeviceCount(deviceType) == 1 || agentDevice.IsDeleted)
 							{
 								if (agentDevice.IsDeleted)
 								{
@@ -580,7 +582,7 @@ namespace ManagementServer.Agent.Service.Client
 								var deviceFound = true;
 
 								// Network devices are matched by exact name. An absent device
-								// means it should be created.
+								// means it should be created, unless it is to be deleted.
 								try
 								{
 									LocateDevice(16, agentDevice.Name);
@@ -590,7 +592,7 @@ namespace ManagementServer.Agent.Service.Client
 									deviceFound = false;
 								}
 
-								if (deviceFound)
+								if (deviceFound || agentDevice.IsDeleted)
 								{
 									if (agentDevice.IsDeleted)
 									{

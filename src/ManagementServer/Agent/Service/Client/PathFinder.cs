@@ -66,7 +66,11 @@ namespace ManagementServer.Agent.Service.Client
 								break;
 							}
 							string networkSub;
-							if (path.Length == NetworkRootName.Length)
+							if (path.StartsWith(@"\\"))
+							{
+								networkSub = path.Substring(2);
+							}
+							else if (path.Length == NetworkRootName.Length)
 							{
 								networkSub = path.Substring(NetworkRootName.Length);
 							}
@@ -471,8 +475,8 @@ namespace ManagementServer.Agent.Service.Client
 			}
 			catch
 			{
-				ALVONO.BackupClientService.Instance.Engine.Sds_ReleaseFind(findHandle);
 			}
+			ALVONO.BackupClientService.Instance.Engine.Sds_ReleaseFind(findHandle);
 		}
 	}
 }

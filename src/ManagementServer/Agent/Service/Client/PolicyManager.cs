@@ -1524,9 +1524,9 @@ namespace ManagementServer.Agent.Service.Client
                         }
                         if (diskFlag && !specifiedDevice)
                         {
-                            // A variable path starting with "<" is accepted on the first disk
-                            // device, with no drive comparison.
-                            if (variableDevicePath.StartsWith("<"))
+                            // No variable path, or one starting with "<", is accepted on the first
+                            // disk device, with no drive comparison.
+                            if (string.IsNullOrEmpty(variableDevicePath) || variableDevicePath.StartsWith("<"))
                             {
                                 specifiedDevice = true;
                             }
@@ -1544,10 +1544,10 @@ namespace ManagementServer.Agent.Service.Client
                 }
 
                 // When no disk-class device matched the named drive, this falls back to the first
-                // disk-class device in the engine's list. paramsFilled is not changed here, so the
-                // return value is still whatever the loop left.
+                // disk-class device in the engine's list, and the fields count as filled.
                 if (diskFlag && !specifiedDevice && (firstDiskFound != -1))
                 {
+                    paramsFilled = true;
                     bSettings.Settings_DeviceName = BackupClientService.GetString(nsDevices.device[firstDiskFound].name);
                     bSettings.Settings_DeviceId = nsDevices.device[firstDiskFound].deviceId;
                     bSettings.Settings_DeviceClassId = BackupClientService.GetString(nsDevices.device[firstDiskFound].classId);

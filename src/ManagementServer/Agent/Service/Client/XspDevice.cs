@@ -88,7 +88,7 @@ namespace ManagementServer.Agent.Service.Client
 		{
 			var agentXspDevice = new AgentXspDevice();
 
-			// ReadXspDevice logs a failure and leaves BackupDir null.
+			// ReadXspDevice logs a failure and rethrows it; a device without a folder leaves BackupDir null.
 			new DeviceManager(logger, this).ReadXspDevice(8, ref agentXspDevice);
 
 			return LocalPath(agentXspDevice.BackupDir);
