@@ -93,6 +93,7 @@ namespace ManagementServer.Agent.Service.Tests
                 string sent = this.agent.WaitFor("recv ActivateBackupPolicy");
                 Assert.Contains("\"PolicyName\":\"" + serverName + "\"", sent);
                 Assert.Contains("\"Path\":\"C:\\\\Mine\"", sent);
+                Assert.Contains("\"RunBefore\":\"prepare.cmd\"", sent);
                 Assert.EndsWith(" \"admin\"", sent);
                 Assert.Null(Schedule("Mine"));
                 Assert.Throws<COMException>(() => new BSettingsClass().Settings_LoadScript(@"\local\Mine.nbk", SettingsType.ST_SYNC));
@@ -219,7 +220,7 @@ namespace ManagementServer.Agent.Service.Tests
         /// <summary>A client-made policy: a backup script outside \cmc\ and its weekly schedule. Returns the schedule id.</summary>
         private static int LocalPolicy(string name)
         {
-            var script = new BSettingsClass { Settings_JobType = JobType.JOB_BACKUP, Settings_DeviceUnit = @"E:\", Settings_MediaName = name, Settings_SessionName = name };
+            var script = new BSettingsClass { Settings_JobType = JobType.JOB_BACKUP, Settings_DeviceUnit = @"E:\", Settings_MediaName = name, Settings_SessionName = name, Settings_BackupRunBefore = "prepare.cmd" };
             script.Settings_Select(@"C:\" + name);
             script.Settings_SaveScript(@"\local\" + name + ".nbk", SettingsType.ST_SYNC);
             var schedule = new NS_SCHEDULE
