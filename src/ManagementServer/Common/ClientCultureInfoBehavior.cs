@@ -12,7 +12,7 @@ namespace ManagementServer.Common
     /// </summary>
     public class ClientCultureInfoBehavior : IEndpointBehavior
     {
-        private ClientCultureInfoInspector inspector;
+        private readonly ClientCultureInfoInspector inspector;
         private string Username { get; set; }
         private string Password { get; set; }
 
@@ -21,15 +21,7 @@ namespace ManagementServer.Common
             Username = username;
             Password = password;
             // Only the encrypted password is handed to the inspector and sent in the headers.
-            var encryptedPassword = EncryptionUtility.Encrypt(Password);
-            if (inspector == null)
-            {
-                inspector = new ClientCultureInfoInspector(Username, encryptedPassword);
-            }
-            else
-            {
-                inspector.UpdateCredentials(Username, encryptedPassword);
-            }
+            inspector = new ClientCultureInfoInspector(Username, EncryptionUtility.Encrypt(Password));
         }
 
         public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
