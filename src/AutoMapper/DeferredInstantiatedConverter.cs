@@ -24,9 +24,7 @@ namespace AutoMapper
 			object instance = _instantiator();
 
 			// Exceptions from the converter arrive wrapped in TargetInvocationException.
-			object result = _converterMethod.Invoke(instance, new[] { context });
-
-			return result;
+			return _converterMethod.Invoke(instance, new[] { context });
 		}
 	}
 
@@ -46,9 +44,7 @@ namespace AutoMapper
 		{
 			ITypeConverter<TSource, TDestination> @this = _instantiator();
 
-			TDestination result = @this.Convert(context);
-
-			return result;
+			return @this.Convert(context);
 		}
 	}
 }
