@@ -42,9 +42,9 @@ namespace AutoMapper
 		/// </summary>
 		public TDestination Convert(ResolutionContext context)
 		{
-			ITypeConverter<TSource, TDestination> @this = _instantiator();
+			ITypeConverter<TSource, TDestination> converter = _instantiator();
 
-			return @this.Convert(context);
+			return converter.Convert(context);
 		}
 	}
 }
