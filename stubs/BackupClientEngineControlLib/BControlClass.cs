@@ -53,7 +53,7 @@ namespace BackupClientEngineControlLib
             public string Script, Job, DataId, Note;
             public bool Ended;
             public JobType Type;
-            public BSettingsClass S = new BSettingsClass();
+            public BSettingsClass Settings = new BSettingsClass();
             public Dictionary<string, string> Keys = new Dictionary<string, string>();
         }
 
@@ -381,17 +381,17 @@ namespace BackupClientEngineControlLib
             var e = new Entry { SchId = schId };
             try
             {
-                e.S.Settings_LoadScript(script, type);
+                e.Settings.Settings_LoadScript(script, type);
             }
             catch (Exception x)
             {
                 e.Note = x.Message;
             }
             e.Script = type == SettingsType.ST_UNQUALIFIFED ? script : BSettingsClass.ScriptFile(script, type) ?? script;
-            e.Type = e.Note == null ? e.S.Settings_JobType : JobType.JOB_BACKUP;
+            e.Type = e.Note == null ? e.Settings.Settings_JobType : JobType.JOB_BACKUP;
             // The VM job it belongs to: by id, by an \alvono\<job id>.<machine id>.nbk script, or a restore's source backup.
             string stem = Stem(e.Script).Split('.')[0];
-            Entry source = log.FirstOrDefault(x => x.DataId != null && x.DataId == e.S.Settings_VMSourceDataId);
+            Entry source = log.FirstOrDefault(x => x.DataId != null && x.DataId == e.Settings.Settings_VMSourceDataId);
             e.Job = type == SettingsType.ST_ALVONO ? script : jobs.ContainsKey(stem) ? stem : source != null ? source.Job : null;
             e.Id = (int)Math.Max(Now, log.Count == 0 ? 0 : log.Max(x => x.Id) + 1);
             e.Keys["starttime"] = e.Id.ToString();
@@ -400,7 +400,7 @@ namespace BackupClientEngineControlLib
             e.Keys["logpath"] = logFolder;
             e.Keys["jobtype"] = ((int)e.Type).ToString();
             e.Keys["jobtypetext"] = TypeText(e.Type);
-            e.Keys["scriptsource"] = e.Job != null && e.S.Settings_SessionName != "" ? e.S.Settings_SessionName : Stem(e.Script);
+            e.Keys["scriptsource"] = e.Job != null && e.Settings.Settings_SessionName != "" ? e.Settings.Settings_SessionName : Stem(e.Script);
             log.Add(e);
             running = e;
             if (e.Note != null || Over(e))
@@ -415,7 +415,7 @@ namespace BackupClientEngineControlLib
         private static void Finish(Entry e, int errors, string note)
         {
             bool backup = e.Type == JobType.JOB_BACKUP || e.Type == JobType.JOB_DRBACKUP;
-            e.Warnings = errors == 0 && backup && !e.S.Selections.Any(x => x.StartsWith("+")) ? 1 : 0;
+            e.Warnings = errors == 0 && backup && !e.Settings.Selections.Any(x => x.StartsWith("+")) ? 1 : 0;
             e.Note = note ?? (e.Warnings > 0 ? "Completed: nothing was selected" : "Completed");
             e.Errors = errors;
             e.Ended = true;
@@ -432,9 +432,9 @@ namespace BackupClientEngineControlLib
                 "Job: " + e.Keys["scriptsource"], "Type: " + e.Keys["jobtypetext"], "Script: " + e.Script,
                 "Started: " + DateTimeOffset.FromUnixTimeSeconds(e.Id).LocalDateTime,
                 "Ended: " + DateTimeOffset.FromUnixTimeSeconds(long.Parse(e.Keys["endtime"])).LocalDateTime,
-                "Device: " + e.S.Settings_DeviceUnit
+                "Device: " + e.Settings.Settings_DeviceUnit
             };
-            lines.AddRange(e.S.Selections.Select(x => "Selection: " + x));
+            lines.AddRange(e.Settings.Selections.Select(x => "Selection: " + x));
             lines.AddRange((table ?? new List<string>()).Select((x, i) => string.Format("Variable {0}: {1}", i, x)));
             lines.AddRange(new[] { "Result: " + e.Note, "Errors: " + errors, "Warnings: " + e.Warnings });
             // A restorable VM backup names its data id, the restore point a file restore asks for.
@@ -493,8 +493,8 @@ namespace BackupClientEngineControlLib
                 new XAttribute("Status", Status(e)), new XAttribute("IsRestoreable", e.DataId != null ? "true" : "false"),
                 new XAttribute("StartTime", e.Id), new XAttribute("EndTime", e.Keys["endtime"]), new XAttribute("EndTimeEx", e.Keys["endtime"]),
                 new XAttribute("NumInfo", 0), new XAttribute("NumWarnings", e.Warnings), new XAttribute("NumErrors", e.Errors),
-                new XAttribute("Rst_bkpid", restore ? e.S.Settings_VMSourceDataId : ""), new XAttribute("Rst_vmname", restore ? e.S.Settings_TargetVMName : ""),
-                new XAttribute("Rst_dstpath", restore ? e.S.Settings_TargetDataStore : ""))).ToString();
+                new XAttribute("Rst_bkpid", restore ? e.Settings.Settings_VMSourceDataId : ""), new XAttribute("Rst_vmname", restore ? e.Settings.Settings_TargetVMName : ""),
+                new XAttribute("Rst_dstpath", restore ? e.Settings.Settings_TargetDataStore : ""))).ToString();
         }
 
         #endregion
@@ -647,8 +647,8 @@ namespace BackupClientEngineControlLib
             lock (Sync)
             {
                 var docs = new List<string>();
-                foreach (var machine in log.Where(e => e.DataId != null && Same(e.S.Settings_DeviceUnit.TrimEnd('\\', '/'), (folder ?? "").TrimEnd('\\', '/')))
-                    .GroupBy(e => e.S.Settings_MachineId, StringComparer.OrdinalIgnoreCase))
+                foreach (var machine in log.Where(e => e.DataId != null && Same(e.Settings.Settings_DeviceUnit.TrimEnd('\\', '/'), (folder ?? "").TrimEnd('\\', '/')))
+                    .GroupBy(e => e.Settings.Settings_MachineId, StringComparer.OrdinalIgnoreCase))
                 {
                     Vm vm;
                     vms.TryGetValue(machine.Key, out vm);
@@ -1192,7 +1192,7 @@ namespace BackupClientEngineControlLib
             {
                 Tick();
                 status.state = running == null ? eJobState.JOBSTATE_NONE : (eJobState)1;
-                status.device = Put(status.device, running == null ? "" : running.S.Settings_DeviceUnit);
+                status.device = Put(status.device, running == null ? "" : running.Settings.Settings_DeviceUnit);
                 status.filename = Put(status.filename, running == null ? "" : running.Script);
                 status.status = Put(status.status, running == null ? "" : "Running " + running.Keys["jobtypetext"]);
             }
