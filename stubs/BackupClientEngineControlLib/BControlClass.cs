@@ -8,7 +8,7 @@
 // connection is made: a started job ends at once (unless a test holds it running, or the seed's
 // JobSeconds keeps it running for that long), adds a log-database entry and writes a plain-text log file.
 // Failures follow the callers' checks: 0 in the failure out-value with a message, or a COMException
-// whose HRESULT low word is the code Support.HandleComException decodes (gaps/engine.md section 5).
+// whose HRESULT low word is the code Support.HandleComException decodes.
 
 using System;
 using System.Collections.Generic;

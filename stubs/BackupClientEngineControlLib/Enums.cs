@@ -1,6 +1,6 @@
 // Stand-in for the backup engine's COM interop library (BackupClientEngineControlLib): its enums.
-// Only the members the agent uses. Numeric values are given where the agent's casts fix them
-// (gaps/engine.md section 4); the others are plain declaration order.
+// Only the members the agent uses. Numeric values are given where the agent's casts fix them;
+// the others are plain declaration order.
 
 namespace BackupClientEngineControlLib
 {

@@ -1,6 +1,6 @@
 // Stand-in for the backup engine's COM interop library (BackupClientEngineControlLib): the engine
 // control interface. Every method the agent calls, all void; results come back through out/ref.
-// Unless noted, an out/ref int result of 0 means failure (gaps/engine.md section 1).
+// Unless noted, an out/ref int result of 0 means failure.
 
 namespace BackupClientEngineControlLib
 {

@@ -1,7 +1,7 @@
 // Stand-in for the backup engine's COM interop library (BackupClientEngineControlLib): the job
 // settings object. Its properties are a plain property bag; Settings_SaveScript writes all of them,
 // the selections and the filter to a script file of "key=value" lines, and Settings_LoadScript reads
-// one back (gaps/engine.md section 2).
+// one back.
 //
 // Where scripts live (the engine side reads them too):
 //   ST_UNQUALIFIFED  the path as given;

@@ -1,6 +1,6 @@
 // Stand-in for the backup engine's COM interop library (BackupClientEngineControlLib): its structs.
 // Public fields as tlbimp makes them. ushort[] fields are 0-terminated UTF-16 buffers of the sizes
-// the agent allocates (gaps/engine.md section 3); the engine side allocates the ones it returns.
+// the agent allocates; the engine side allocates the ones it returns.
 
 using System.Runtime.InteropServices;
 
