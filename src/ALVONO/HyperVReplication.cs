@@ -138,13 +138,13 @@ namespace ALVONO
             try
             {
                 int retVal;
-                string ekMessage;
+                string errorMessage;
                 // Start, stop, suspend and resume differ only in the command sent and the error
                 // message, so a change to one should be made in all four.
-                Engine.alvono_RunMachineCommand(this.Machine.ID, BackupClientEngineControlLib.VMCommand.REPLICA_START, out retVal, out ekMessage);
+                Engine.alvono_RunMachineCommand(this.Machine.ID, BackupClientEngineControlLib.VMCommand.REPLICA_START, out retVal, out errorMessage);
                 if (retVal == 0)
                 {
-                    throw new AlvonoException(retVal, ekMessage);
+                    throw new AlvonoException(retVal, errorMessage);
                 }
             }
             catch (COMException ex)
@@ -175,11 +175,11 @@ namespace ALVONO
             try
             {
                 int retVal;
-                string ekMessage;
-                Engine.alvono_RunMachineCommand(this.Machine.ID, BackupClientEngineControlLib.VMCommand.REPLICA_STOP, out retVal, out ekMessage);
+                string errorMessage;
+                Engine.alvono_RunMachineCommand(this.Machine.ID, BackupClientEngineControlLib.VMCommand.REPLICA_STOP, out retVal, out errorMessage);
                 if (retVal == 0)
                 {
-                    throw new AlvonoException(retVal, ekMessage);
+                    throw new AlvonoException(retVal, errorMessage);
                 }
             }
             catch (COMException ex)
@@ -210,11 +210,11 @@ namespace ALVONO
             try
             {
                 int retVal;
-                string ekMessage;
-                Engine.alvono_RunMachineCommand(this.Machine.ID, BackupClientEngineControlLib.VMCommand.REPLICA_SUSPEND, out retVal, out ekMessage);
+                string errorMessage;
+                Engine.alvono_RunMachineCommand(this.Machine.ID, BackupClientEngineControlLib.VMCommand.REPLICA_SUSPEND, out retVal, out errorMessage);
                 if (retVal == 0)
                 {
-                    throw new AlvonoException(retVal, ekMessage);
+                    throw new AlvonoException(retVal, errorMessage);
                 }
             }
             catch (COMException ex)
@@ -245,11 +245,11 @@ namespace ALVONO
             try
             {
                 int retVal;
-                string ekMessage;
-                Engine.alvono_RunMachineCommand(this.Machine.ID, BackupClientEngineControlLib.VMCommand.REPLICA_RESUME, out retVal, out ekMessage);
+                string errorMessage;
+                Engine.alvono_RunMachineCommand(this.Machine.ID, BackupClientEngineControlLib.VMCommand.REPLICA_RESUME, out retVal, out errorMessage);
                 if (retVal == 0)
                 {
-                    throw new AlvonoException(retVal, ekMessage);
+                    throw new AlvonoException(retVal, errorMessage);
                 }
             }
             catch (COMException ex)

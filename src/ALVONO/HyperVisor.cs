@@ -192,8 +192,8 @@ namespace ALVONO
                 BackupClientService.PutString(this.Password, hypervisor.password);
                 int canPing;
                 int retVal;
-                string ekMessage;
-                Engine.alvono_PingHyperVisor(ref hypervisor, out canPing, out retVal, out ekMessage);
+                string errorMessage;
+                Engine.alvono_PingHyperVisor(ref hypervisor, out canPing, out retVal, out errorMessage);
 
                 // A host that does not answer raises PingException, which is kept apart from a
                 // general engine failure so callers can tell the two cases apart.
@@ -206,7 +206,7 @@ namespace ALVONO
                 // taken as success.
                 if (retVal == 0)
                 {
-                    throw new AlvonoException(retVal, ekMessage);
+                    throw new AlvonoException(retVal, errorMessage);
                 }
             }
             catch (COMException ex)
@@ -250,12 +250,12 @@ namespace ALVONO
                 BackupClientService.PutString(machine.ID, nsMachine.id);
                 BackupClientService.PutString(machine.Name, nsMachine.name);
                 int retVal;
-                string ekMessage;
-                this.Engine.alvono_AddMachine(ref nsMachine, out retVal, out ekMessage);
+                string errorMessage;
+                this.Engine.alvono_AddMachine(ref nsMachine, out retVal, out errorMessage);
 
                 if (retVal == 0)
                 {
-                    throw new AlvonoException(retVal, ekMessage);
+                    throw new AlvonoException(retVal, errorMessage);
                 }
             }
             catch (COMException ex)
@@ -288,11 +288,11 @@ namespace ALVONO
             try
             {
                 int retVal;
-                string ekMessage;
-                Engine.alvono_DeleteMachine(machine.ID, out retVal, out ekMessage);
+                string errorMessage;
+                Engine.alvono_DeleteMachine(machine.ID, out retVal, out errorMessage);
                 if (retVal == 0)
                 {
-                    throw new AlvonoException(retVal, ekMessage);
+                    throw new AlvonoException(retVal, errorMessage);
                 }
             }
             catch (COMException ex)
@@ -408,13 +408,13 @@ namespace ALVONO
                 var xmlMachines = new XmlDocument();
                 string xmlConfiguration;
                 int retVal;
-                string ekMessage;
+                string errorMessage;
                 // A null path is sent as an empty string, so the engine always gets a string;
                 // callers can pass null to mean the root.
-                Engine.alvono_GetMachineNodes(ID, string.IsNullOrEmpty(path) ? string.Empty : path, out xmlConfiguration, out retVal, out ekMessage);
+                Engine.alvono_GetMachineNodes(ID, string.IsNullOrEmpty(path) ? string.Empty : path, out xmlConfiguration, out retVal, out errorMessage);
                 if (retVal == 0)
                 {
-                    throw new AlvonoException(retVal, ekMessage);
+                    throw new AlvonoException(retVal, errorMessage);
                 }
 
                 // The engine's reply must be well-formed XML, because LoadXml throws on anything
