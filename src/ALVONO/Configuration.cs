@@ -963,7 +963,7 @@ namespace ALVONO
                         var attr = machineResult.Attributes;
 
                         string path = attr["Path"].Value;
-                        IHypervisor hv = null as IHypervisor;
+                        IHypervisor hv = null;
                         List<IHypervisor> visors = null;
 
                         // try to get hypervisor for backup

@@ -132,7 +132,7 @@ namespace ALVONO
             var xmlMachines = GetMachineNodes(path);
 
             // first get the folders
-            machines.AddRange(GetFolders(path, xmlMachines).Select(x => x));
+            machines.AddRange(GetFolders(path, xmlMachines));
             
             // Each machine node must carry both ID and Name attributes; if either is missing,
             // reading Value throws and the whole listing fails.
