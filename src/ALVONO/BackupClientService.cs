@@ -144,8 +144,7 @@ namespace ALVONO
         {
             var epoch = new DateTime(1970, 1, 1);
             var dateTime = epoch.AddSeconds(ticks);
-            dateTime = dateTime.ToLocalTime();
-            return dateTime;
+            return dateTime.ToLocalTime();
         }
 
         #endregion
@@ -357,9 +356,7 @@ namespace ALVONO
             // The path refers to the variable by its table position, so the table order must not
             // change afterwards.
             var reference = string.Format("$Env Variable.item.{0}$", index);
-            var uPath = path.Replace(environmentVariable, reference);
-
-            path = uPath;
+            path = path.Replace(environmentVariable, reference);
         }
 
         public void PutEnvVarTable(string scriptname, List<string> environmentVariables, BackupClientEngineControlLib.JobType jobType)

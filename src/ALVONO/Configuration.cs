@@ -1148,7 +1148,7 @@ namespace ALVONO
             // exception wrapping, so COM errors reach the caller unchanged.
             this.engine.Ctl_GetOEMInfo(out outOemMailSettings);
 
-            OemEmailNotificationSettings settings = new OemEmailNotificationSettings
+            return new OemEmailNotificationSettings
             {
                 SmtpServerAddress = BackupClientService.GetString(outOemMailSettings.oemMailSettings.strServer),
                 SmtpServerPort = outOemMailSettings.oemMailSettings.iPort,
@@ -1168,8 +1168,6 @@ namespace ALVONO
                 BodyFooterLogoUrl = BackupClientService.GetString(outOemMailSettings.reportEmailFooterLogoUrl),
                 BodyFooterCompanyAddress = BackupClientService.GetString(outOemMailSettings.reportEmailFooterCompanyAddress)
             };
-
-            return settings;
         }
 
         /// <summary>
@@ -1181,7 +1179,7 @@ namespace ALVONO
             // only when equal to 1.
             BackupClientEngineControlLib.ISettings settings = this.settingsFactory.CreateSettings();
 
-            EmailNotificationSettings emailSettings = new EmailNotificationSettings
+            return new EmailNotificationSettings
             {
                 SendEmailNotifications = settings.Settings_EmailLog == 1,
                 UseAutomaticEmailNotificationService = settings.Settings_UseDefaultSmtp == 1,
@@ -1201,8 +1199,6 @@ namespace ALVONO
                 SendCc = settings.Settings_send_cc,
                 AttachLog = settings.Settings_EmailLogAttachment == 1
             };
-
-            return emailSettings;
         }
 
         /// <summary>
