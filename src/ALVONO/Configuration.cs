@@ -992,12 +992,12 @@ namespace ALVONO
 
                             if (hv == null)
                             {
-                                var vis = this.hypervisorFactory.CreateVMware(this);
+                                var placeholder = this.hypervisorFactory.CreateVMware(this);
                                 // A VMware backup whose hypervisor cannot be resolved gets an
                                 // unsaved placeholder hypervisor, so every machine in the result
                                 // has one set.
-                                vis.Name = "Temp Hypervisor";
-                                hv = vis;
+                                placeholder.Name = "Temp Hypervisor";
+                                hv = placeholder;
                             }
                         }
                         else
@@ -1012,9 +1012,9 @@ namespace ALVONO
                                 hv = visors.SingleOrDefault(item => item.IsLocal);
                                 if (hv == null)
                                 {
-                                    var his = this.hypervisorFactory.CreateHyperV(this);
-                                    his.Name = "Temp Hypervisor";
-                                    hv = his;
+                                    var placeholder = this.hypervisorFactory.CreateHyperV(this);
+                                    placeholder.Name = "Temp Hypervisor";
+                                    hv = placeholder;
                                 }
                             }
                         }
