@@ -7,7 +7,7 @@ namespace ManagementServer.Agent.Service
 {
     /// <summary>
     /// The xSP (online backup) device's configuration packet in the engine's 4096-byte device data
-    /// map. Strings are fixed inline ANSI buffers, as in NETWORK_DEVICEDATA; the flags are single
+    /// map. Strings are fixed inline ANSI buffers, as in NetworkDeviceData; the flags are single
     /// bytes (1 = set) but SecretBlockBackup, and the numbers 32-bit. The whole struct is 2872
     /// bytes, so it fits the map.
     /// </summary>
