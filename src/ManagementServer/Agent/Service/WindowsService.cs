@@ -167,7 +167,7 @@ namespace ManagementServer.Agent.Service
             try
             {
                 // Also see: http://msdn.microsoft.com/en-us/library/windows/desktop/aa372721.aspx
-                this.logger.Information("Detecting Power Event.  Power Status: " + ((PowerBroadcastStatus)powerStatus).ToString());
+                this.logger.Information("Detecting Power Event.  Power Status: " + powerStatus.ToString());
 
                 // Suspending disconnects; any resume or cancelled suspend creates the client
                 // again. Other statuses are only logged.
