@@ -81,9 +81,9 @@ namespace ManagementServer.Agent.Service
                 
                 this.monitor = new Monitor(this.logger, policyManager);
                 
-                IDirectoryInfoFactory idif = new DirectoryInfoFactory();
+                IDirectoryInfoFactory directoryInfoFactory = new DirectoryInfoFactory();
                 
-                IPathFinder pathFinder = new PathFinder(this.logger, idif);
+                IPathFinder pathFinder = new PathFinder(this.logger, directoryInfoFactory);
 
                 this.rawCalls = new RawCalls(this.logger, this.backupClientService);
 
