@@ -17,10 +17,10 @@ namespace ManagementServer.Agent.Service.Client
 
         public Guid GetIdentity(Guid defaultValue)
         {
-            var o = RegReadValue(IdentityKeyName);
+            var identity = RegReadValue(IdentityKeyName);
             // An empty or missing value falls back to defaultValue; a value that is not a valid
             // Guid makes the Guid constructor throw here.
-            return string.IsNullOrEmpty(o) ? defaultValue : new Guid(o);
+            return string.IsNullOrEmpty(identity) ? defaultValue : new Guid(identity);
         }
 
         public void SetIdentity(Guid identity)
@@ -69,7 +69,7 @@ namespace ManagementServer.Agent.Service.Client
 
         public string RegReadValue(string key)
         {
-            string o = null;
+            string value = null;
             try
             {
                 var registryKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\AlsaNix\\CMC");
@@ -78,8 +78,8 @@ namespace ManagementServer.Agent.Service.Client
                 {
                     // If the value is missing, GetValue returns null and ToString throws; the
                     // catch then logs it and null is returned.
-                    o = registryKey.GetValue(key).ToString();
-                    logger.Information($"Picked up this value from registry: {o}");
+                    value = registryKey.GetValue(key).ToString();
+                    logger.Information($"Picked up this value from registry: {value}");
                 }
                 else
                 {
@@ -91,7 +91,7 @@ namespace ManagementServer.Agent.Service.Client
                 logger.Error($"Exception reading registry for {key} value.");
             }
 
-            return o;
+            return value;
         }
     }
 }
