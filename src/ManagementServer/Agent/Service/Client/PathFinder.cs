@@ -402,8 +402,8 @@ namespace ManagementServer.Agent.Service.Client
 
 		private void ListPlugins(string path, ref List<BackupSourceObject> backupSourceObjects)
 		{
-			BackupClientEngineControlLib.SdsId topXLevel;
-			ALVONO.BackupClientService.Instance.Engine.Sds_StringToId(String.Empty, out topXLevel);
+			BackupClientEngineControlLib.SdsId topLevel;
+			ALVONO.BackupClientService.Instance.Engine.Sds_StringToId(String.Empty, out topLevel);
 
 			string searchPath = path;
 			if (string.IsNullOrEmpty(path))
@@ -422,7 +422,7 @@ namespace ManagementServer.Agent.Service.Client
 			{
 				BackupClientEngineControlLib.SdsId objectId;
 				BackupClientEngineControlLib.NS_OBJECTINFO objectInfo;
-				ALVONO.BackupClientService.Instance.Engine.Sds_FindPluginFirst(findHandle, ref topXLevel, searchPath, out objectId, out objectInfo);
+				ALVONO.BackupClientService.Instance.Engine.Sds_FindPluginFirst(findHandle, ref topLevel, searchPath, out objectId, out objectInfo);
 
 				try
 				{
