@@ -5,6 +5,7 @@ using ALVONO;
 using BackupClientEngineControlLib;
 using ManagementServer.Agent.Service.AgentService;
 using ManagementServer.Common;
+using ManagementServer.Common.Device;
 using ManagementServer.Encryption;
 
 namespace ManagementServer.Agent.Service.Client
@@ -86,7 +87,7 @@ namespace ManagementServer.Agent.Service.Client
 
 				switch (deviceType)
             	{
-					case 8:
+					case TypeEnum.SM_XSP_DEVICE:
 						deviceClass = CMCDeviceClass.XSP;
 						testDeviceConnectionFlag = true;
 
@@ -103,7 +104,7 @@ namespace ManagementServer.Agent.Service.Client
 						SetDeviceDataXsp(ref devData, xspDevice, false);
 						break;
 
-					case 16:
+					case TypeEnum.SM_NETWORK_DEVICE:
 						deviceClass = CMCDeviceClass.NETWORK;
 
 						var ntwkDevice = agentDevice as AgentNetworkDevice;
@@ -226,7 +227,7 @@ namespace ManagementServer.Agent.Service.Client
 
 				switch (deviceType)
 				{
-					case 8:
+					case TypeEnum.SM_XSP_DEVICE:
 						deviceClass = CMCDeviceClass.XSP;
 						testDeviceFlag = true;
 
@@ -240,7 +241,7 @@ namespace ManagementServer.Agent.Service.Client
 
 						break;
 
-					case 16:
+					case TypeEnum.SM_NETWORK_DEVICE:
 						deviceClass = CMCDeviceClass.NETWORK;
 
 						var ntwkDevice = agentDevice as AgentNetworkDevice;
@@ -384,7 +385,7 @@ namespace ManagementServer.Agent.Service.Client
 			try
 			{
 				// Read the existing device configuration so we can use some of it.
-				ReadXspDevice(8, ref agentXspDeviceExisting);
+				ReadXspDevice(TypeEnum.SM_XSP_DEVICE, ref agentXspDeviceExisting);
 			}
 			catch (Exception exc)
 			{
@@ -475,7 +476,7 @@ namespace ManagementServer.Agent.Service.Client
                 var devData = new NS_DEVICE_DATA { version = 1, data = new BackupClientEngineControlLib.Byte[4096] };
 
 				CMCDeviceClass deviceClass;
-				if (deviceType == 8)
+				if (deviceType == TypeEnum.SM_XSP_DEVICE)
 				{
 					deviceClass = CMCDeviceClass.XSP;
 
@@ -550,7 +551,7 @@ namespace ManagementServer.Agent.Service.Client
 
 						if (xspDevice != null)
 						{
-							deviceType = 8;
+							deviceType = TypeEnum.SM_XSP_DEVICE;
 
 							// An existing xSP device is updated or deleted whatever its name. With
 							// no xSP device, or more than one, CreateDevice is called instead, except
@@ -577,7 +578,7 @@ namespace ManagementServer.Agent.Service.Client
 
 							if (networkDevice != null)
 							{
-								deviceType = 16;
+								deviceType = TypeEnum.SM_NETWORK_DEVICE;
 
 								var deviceFound = true;
 
@@ -585,7 +586,7 @@ namespace ManagementServer.Agent.Service.Client
 								// means it should be created, unless it is to be deleted.
 								try
 								{
-									LocateDevice(16, agentDevice.Name);
+									LocateDevice(TypeEnum.SM_NETWORK_DEVICE, agentDevice.Name);
 								}
 								catch (DeviceNotFoundException)
 								{
@@ -663,12 +664,12 @@ namespace ManagementServer.Agent.Service.Client
 
 			switch (deviceType)
 			{
-				case 8:
+				case TypeEnum.SM_XSP_DEVICE:
 					deviceClassUrl = "nnwb://";
 					// Clearing the name makes the xSP match below accept the first xSP device.
 					deviceName = string.Empty;
 					break;
-				case 16:
+				case TypeEnum.SM_NETWORK_DEVICE:
 					deviceClassUrl = "ntwk://";
 					break;
 				default:
@@ -689,7 +690,7 @@ namespace ManagementServer.Agent.Service.Client
 					// Got the device class we're after.
 					var dev = devs.device[i];
 					
-					if (((deviceType == 8) && string.IsNullOrEmpty(deviceName)) || (deviceName == BackupClientService.GetString(dev.name)))
+					if (((deviceType == TypeEnum.SM_XSP_DEVICE) && string.IsNullOrEmpty(deviceName)) || (deviceName == BackupClientService.GetString(dev.name)))
 					{
 						return dev;
 					}					
@@ -831,7 +832,7 @@ namespace ManagementServer.Agent.Service.Client
 			{
 				string deviceClassUrl;
 
-				if (deviceType == 8)
+				if (deviceType == TypeEnum.SM_XSP_DEVICE)
 				{
 					deviceClassUrl = "nnwb://";
 				}
@@ -881,10 +882,10 @@ namespace ManagementServer.Agent.Service.Client
 				NsMediaType mediaType;
 				switch (deviceType)
 				{
-					case 8:
+					case TypeEnum.SM_XSP_DEVICE:
 						mediaType = NsMediaType.NS_NNWEB;
 						break;
-					case 16:
+					case TypeEnum.SM_NETWORK_DEVICE:
 						mediaType = NsMediaType.NS_NETWORK_DISK;
 						break;
 					default:

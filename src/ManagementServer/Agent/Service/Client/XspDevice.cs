@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using ALVONO;
 using ManagementServer.Agent.Service.AgentService;
+using ManagementServer.Common.Device;
 
 namespace ManagementServer.Agent.Service.Client
 {
@@ -89,7 +90,7 @@ namespace ManagementServer.Agent.Service.Client
 			var agentXspDevice = new AgentXspDevice();
 
 			// ReadXspDevice logs a failure and rethrows it; a device without a folder leaves BackupDir null.
-			new DeviceManager(logger, this).ReadXspDevice(8, ref agentXspDevice);
+			new DeviceManager(logger, this).ReadXspDevice(TypeEnum.SM_XSP_DEVICE, ref agentXspDevice);
 
 			return LocalPath(agentXspDevice.BackupDir);
 		}
