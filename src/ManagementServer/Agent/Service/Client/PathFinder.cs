@@ -10,6 +10,7 @@ using System.ServiceProcess;
 using log4net;
 using System.Configuration.Install;
 using ManagementServer.Agent.Service.AgentService;
+using ManagementServer.Common;
 
 namespace ManagementServer.Agent.Service.Client
 {
@@ -35,7 +36,7 @@ namespace ManagementServer.Agent.Service.Client
 
 		public void FindSubPaths(string path, string fileMask, ref List<BackupSourceObject> backupSourceObjects, int backupSourceObjectFlags)
 		{
-			bool isDetectDiskRestoreActivity = (backupSourceObjectFlags == 32);
+			bool isDetectDiskRestoreActivity = (backupSourceObjectFlags == BackupSourceObjectTypes.Disks);
 
 			try
 			{
