@@ -35,10 +35,10 @@ namespace ManagementServer.Common
 				username = request.Headers.GetHeader<string>(usernameKeyIndex);
 			}
 
-			int pwdKeyKeyIndex = request.Headers.FindHeader(ClientCultureInfoInspector.PasswordKey, String.Empty);
-			if (pwdKeyKeyIndex != -1)
+			int pwdKeyIndex = request.Headers.FindHeader(ClientCultureInfoInspector.PasswordKey, String.Empty);
+			if (pwdKeyIndex != -1)
 			{
-				pwd = request.Headers.GetHeader<string>(pwdKeyKeyIndex);
+				pwd = request.Headers.GetHeader<string>(pwdKeyIndex);
 			}
 
 			if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(pwd))
