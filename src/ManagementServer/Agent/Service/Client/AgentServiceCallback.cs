@@ -1035,21 +1035,21 @@ namespace ManagementServer.Agent.Service.Client
 
                         // The job is found through the DataId of its history entries, not through
                         // its own ID. More than one match throws.
-                        IJob alvonoJob = configuration.GetJobs().SingleOrDefault(x => x.GetHistory().Any(p => p.DataId == sourceSnapshot.BackupJobId.ToStringWithoutCurlyBracesAndHyphens()));
+                        IJob alvonoJob = configuration.GetJobs().SingleOrDefault(x => x.GetHistory().Any(p => p.DataId == sourceSnapshot.BackupJobId.ToStringWithoutCurlyBraces()));
                         if (alvonoJob == null)
                         {
-                            throw new ALVONO.Exceptions.JobNotFoundException(sourceSnapshot.BackupJobId.ToStringWithoutCurlyBraces());
+                            throw new ALVONO.Exceptions.JobNotFoundException(sourceSnapshot.BackupJobId.ToStringWithoutCurlyBracesAndHyphens());
                         }                        
                          
                         // Job id, source path and machine id must be obtained from the existing list of jobs.
                         job = jobFactory.CreateHyperVSFRB(settingsFactory.CreateSettings());
-                        job.ID = sourceSnapshot.BackupJobId.ToStringWithoutCurlyBracesAndHyphens();
+                        job.ID = sourceSnapshot.BackupJobId.ToStringWithoutCurlyBraces();
                         HyperVMachine machine = virtualMachineFactory.CreateHyperVMachine(configuration);
                         machine.ID = alvonoJob.Machine.ID; 
                         machine.Path = sourceSnapshot.Path.Path;
                         machine.Name = alvonoJob.Name;
                         HyperVisor hypervisor = hypervisorFactory.CreateHyperV(configuration);
-                        hypervisor.ID = destinaiton.Hypervisor.HypervisorId.ToStringWithoutCurlyBracesAndHyphens();
+                        hypervisor.ID = destinaiton.Hypervisor.HypervisorId.ToStringWithoutCurlyBraces();
                         hypervisor.Address = destinaiton.Hypervisor.Address;
                         hypervisor.User = destinaiton.Hypervisor.UserName;
                         hypervisor.Password = destinaiton.Hypervisor.Password;
@@ -1082,22 +1082,22 @@ namespace ManagementServer.Agent.Service.Client
                             destinationFolder = GetPath(destination.VirtualDatacenterFolderPath, true);
                         }
                         
-                        IJob alvonoJob = configuration.GetJobs().SingleOrDefault(x => x.GetHistory().Any(p => p.DataId == sourceSnapshot.BackupJobId.ToStringWithoutCurlyBracesAndHyphens())); 
+                        IJob alvonoJob = configuration.GetJobs().SingleOrDefault(x => x.GetHistory().Any(p => p.DataId == sourceSnapshot.BackupJobId.ToStringWithoutCurlyBraces())); 
                         if (alvonoJob == null)
                         {
-                            throw new ALVONO.Exceptions.JobNotFoundException(sourceSnapshot.BackupJobId.ToStringWithoutCurlyBraces());
+                            throw new ALVONO.Exceptions.JobNotFoundException(sourceSnapshot.BackupJobId.ToStringWithoutCurlyBracesAndHyphens());
                         }                        
 
                         if (destination != null)
                         {
                             job = jobFactory.CreateVMwareSFRB(settingsFactory.CreateSettings());
-                            job.ID = sourceSnapshot.BackupJobId.ToStringWithoutCurlyBracesAndHyphens();
+                            job.ID = sourceSnapshot.BackupJobId.ToStringWithoutCurlyBraces();
 
                             // Source path and machine id must be obtained from the existing list of jobs.
                             VMwareMachine machine = virtualMachineFactory.CreateVMwareMachine(configuration);
                             machine.ID = alvonoJob.Machine.ID; 
                             VMwareHyperVisor hypervisor = hypervisorFactory.CreateVMware(configuration);
-                            hypervisor.ID = destination.Hypervisor.HypervisorId.ToStringWithoutCurlyBracesAndHyphens();
+                            hypervisor.ID = destination.Hypervisor.HypervisorId.ToStringWithoutCurlyBraces();
                             hypervisor.Address = destination.Hypervisor.Address;
                             hypervisor.User = destination.Hypervisor.UserName;
                             hypervisor.Password = destination.Hypervisor.Password;
@@ -1145,7 +1145,7 @@ namespace ManagementServer.Agent.Service.Client
                       throw new Exception("Restore job was not created");
                      }
 
-                     string expectedJobId = job.Restore(job.Machine.HyperVisor, vmRestorejob.Source.BackupJobId.ToStringWithoutCurlyBracesAndHyphens(),
+                     string expectedJobId = job.Restore(job.Machine.HyperVisor, vmRestorejob.Source.BackupJobId.ToStringWithoutCurlyBraces(),
                          asLoggedIn, actAsSpecifiedUser, vmRestorejob.Destination.VirtualMachineName,
                          restoreJob.Name, destinationStore, destinationDcName, destinationFolder);
                      // Polls without any delay until the engine reports a running job name. It
@@ -1490,7 +1490,7 @@ namespace ManagementServer.Agent.Service.Client
                      }
 
                      replication.Destination = hypervisorFactory.CreateVMware(configuration);
-                     replication.Destination.ID = destination.HypervisorId.ToStringWithoutCurlyBracesAndHyphens();
+                     replication.Destination.ID = destination.HypervisorId.ToStringWithoutCurlyBraces();
                      replication = replicationJob;
 
                      localBackupJob.Destination = new VMwareVirtualMachineReplicationBackupDestination
@@ -1631,7 +1631,7 @@ namespace ManagementServer.Agent.Service.Client
         if (vmJob.Source is ManagementServer.Agent.Service.AgentService.VMwareVirtualMachine)
         {
             machine.HyperVisor = hypervisorFactory.CreateVMware(configuration);
-            machine.ID = vmJob.Source.VirtualMachineId.ToStringWithoutCurlyBracesAndHyphens();
+            machine.ID = vmJob.Source.VirtualMachineId.ToStringWithoutCurlyBraces();
         }
         else
         {
@@ -1639,13 +1639,13 @@ namespace ManagementServer.Agent.Service.Client
             machine.HyperVisor = hypervisorFactory.CreateHyperV(configuration);
             // Only the Hyper-V machine ID is upper-cased; the VMware ID keeps the case Guid
             // formatting gives it.
-            machine.ID = vmJob.Source.VirtualMachineId.ToStringWithoutCurlyBracesAndHyphens().ToUpper();
+            machine.ID = vmJob.Source.VirtualMachineId.ToStringWithoutCurlyBraces().ToUpper();
         }
 
         machine.Name = vmJob.Source.Name;
 
         machine.HyperVisor.Configuration = configuration;
-        machine.HyperVisor.ID = vmJob.Source.HypervisorId.ToStringWithoutCurlyBracesAndHyphens();
+        machine.HyperVisor.ID = vmJob.Source.HypervisorId.ToStringWithoutCurlyBraces();
 
         // Address, name and credentials are copied from the stored hypervisor, not taken from the
         // caller, so the hypervisor must already be configured.
@@ -1706,7 +1706,7 @@ namespace ManagementServer.Agent.Service.Client
                 alvonoVmwareReplication.TargetFolder = GetPath(jobDestination.VirtualDatacenterFolderPath, true); 
 
                 alvonoReplication.Destination = hypervisorFactory.CreateVMware(configuration);
-                alvonoReplication.Destination.ID = jobDestination.HypervisorId.ToStringWithoutCurlyBracesAndHyphens();
+                alvonoReplication.Destination.ID = jobDestination.HypervisorId.ToStringWithoutCurlyBraces();
                 alvonoReplication = alvonoVmwareReplication;
             }
             else
@@ -1714,7 +1714,7 @@ namespace ManagementServer.Agent.Service.Client
             alvonoReplication.Destination = hypervisorFactory.CreateHyperV(configuration);
             alvonoReplication.Destination.ID =
                     ((VirtualMachineReplicationBackupDestination) ((HyperVVirtualMachineReplicationBackupJob) job).Destination).
-                    HypervisorId.ToStringWithoutCurlyBracesAndHyphens();
+                    HypervisorId.ToStringWithoutCurlyBraces();
             }
             // Destination connection details are copied from the stored configuration, so the
             // destination hypervisor must already exist there.

@@ -24,12 +24,12 @@ namespace ManagementServer.Agent.Service.Client
 			return Convert.ToInt64(hexString, 16); 
 		}
 
-		public static string ToStringWithoutCurlyBraces(this Guid guid)
+		public static string ToStringWithoutCurlyBracesAndHyphens(this Guid guid)
 		{
 			return guid.ToString("N");
 		}
 
-		public static string ToStringWithoutCurlyBracesAndHyphens(this Guid guid)
+		public static string ToStringWithoutCurlyBraces(this Guid guid)
 		{
 			return guid.ToString("D");
 		}
