@@ -307,15 +307,15 @@ namespace ManagementServer.Agent.Service.Client
 
 				// moveStatus is appended without a separator. For example, a successful move gives
 				// "Successfully updated by agent.xSP temporary folder moved successfully."
-				var message1 = "Successfully updated by agent.";
+				var statusMessage = "Successfully updated by agent.";
 
 				// Append the status of the move process
 				if (!string.IsNullOrEmpty(moveStatus))
 				{
-					message1 += moveStatus;
+					statusMessage += moveStatus;
 				}
 
-				deviceActionResult.DeviceStatus = message1;		
+				deviceActionResult.DeviceStatus = statusMessage;		
 			}
 			catch (Exception exc)
 			{
