@@ -364,7 +364,7 @@ namespace ManagementServer.Agent.Service.Client
                                 {
                                     // The stored share path is appended straight after the device
                                     // name, with no separator added.
-                                    AgentNetworkDevice networkDevice = DeviceManager.ReadNetworkDevice(16, deviceName);
+                                    AgentNetworkDevice networkDevice = DeviceManager.ReadNetworkDevice(ManagementServer.Common.Device.TypeEnum.SM_NETWORK_DEVICE, deviceName);
                                     fullPath = String.Format("{0}{1}", deviceName, networkDevice.Path);
                                 }
                                 catch (Exception ex)
@@ -457,7 +457,7 @@ namespace ManagementServer.Agent.Service.Client
                             try
                             {
                                 AgentXspDevice agentXspDevice = new AgentXspDevice { Name = deviceName, FileSystem = fileSystem, Size = totalSpace, FreeSpace = freeSpace };
-                                deviceManager.ReadXspDevice(8, ref agentXspDevice);
+                                deviceManager.ReadXspDevice(ManagementServer.Common.Device.TypeEnum.SM_XSP_DEVICE, ref agentXspDevice);
                                 agentDevices.Add(agentXspDevice);
                             }
                             catch (Exception ex)
@@ -521,7 +521,7 @@ namespace ManagementServer.Agent.Service.Client
                             {
                                 // The stored network configuration supplies the object itself.
                                 // Only file system and sizes come from the engine listing.
-                                AgentNetworkDevice agentNetworkDevice = DeviceManager.ReadNetworkDevice(16, deviceName);
+                                AgentNetworkDevice agentNetworkDevice = DeviceManager.ReadNetworkDevice(ManagementServer.Common.Device.TypeEnum.SM_NETWORK_DEVICE, deviceName);
                                 agentNetworkDevice.FileSystem = fileSystem;
                                 agentNetworkDevice.Size = totalSpace;
                                 agentNetworkDevice.FreeSpace = freeSpace;
