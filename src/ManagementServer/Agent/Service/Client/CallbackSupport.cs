@@ -1432,32 +1432,32 @@ namespace ManagementServer.Agent.Service.Client
                 if (restorePolicy.Settings.DateAccessedEnd.HasValue)
                 {
                     filter.AccessDateMaximumEnable = 1;
-                    filter.AccessDateMaximum = ALVONO.BackupClientService.DateTimeToLong((DateTime)restorePolicy.Settings.DateAccessedEnd.Value);
+                    filter.AccessDateMaximum = ALVONO.BackupClientService.DateTimeToLong(restorePolicy.Settings.DateAccessedEnd.Value);
                 }
                 if (restorePolicy.Settings.DateAccessedStart.HasValue)
                 {
                     filter.AccessDateMinimumEnable = 1;
-                    filter.AccessDateMinimum = ALVONO.BackupClientService.DateTimeToLong((DateTime)restorePolicy.Settings.DateAccessedStart.Value);
+                    filter.AccessDateMinimum = ALVONO.BackupClientService.DateTimeToLong(restorePolicy.Settings.DateAccessedStart.Value);
                 }
                 if (restorePolicy.Settings.DateCreatedEnd.HasValue)
                 {
                     filter.CreateDateMaximumEnable = 1;
-                    filter.CreateDateMaximum = ALVONO.BackupClientService.DateTimeToLong((DateTime)restorePolicy.Settings.DateCreatedEnd.Value);
+                    filter.CreateDateMaximum = ALVONO.BackupClientService.DateTimeToLong(restorePolicy.Settings.DateCreatedEnd.Value);
                 }
                 if (restorePolicy.Settings.DateCreatedStart.HasValue)
                 {
                     filter.CreateDateMinimumEnable = 1;
-                    filter.CreateDateMinimum = ALVONO.BackupClientService.DateTimeToLong((DateTime)restorePolicy.Settings.DateCreatedStart.Value);
+                    filter.CreateDateMinimum = ALVONO.BackupClientService.DateTimeToLong(restorePolicy.Settings.DateCreatedStart.Value);
                 }
                 if (restorePolicy.Settings.DateModifiedEnd.HasValue)
                 {
                     filter.ModifyDateMaximumEnable = 1;
-                    filter.ModifyDateMaximum = ALVONO.BackupClientService.DateTimeToLong((DateTime)restorePolicy.Settings.DateModifiedEnd.Value);
+                    filter.ModifyDateMaximum = ALVONO.BackupClientService.DateTimeToLong(restorePolicy.Settings.DateModifiedEnd.Value);
                 }
                 if (restorePolicy.Settings.DateModifiedStart.HasValue)
                 {
                     filter.ModifyDateMinimumEnable = 1;
-                    filter.ModifyDateMinimum = ALVONO.BackupClientService.DateTimeToLong((DateTime)restorePolicy.Settings.DateModifiedStart.Value);
+                    filter.ModifyDateMinimum = ALVONO.BackupClientService.DateTimeToLong(restorePolicy.Settings.DateModifiedStart.Value);
                 }
 
 
