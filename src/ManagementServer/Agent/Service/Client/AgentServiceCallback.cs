@@ -60,7 +60,6 @@ using NoSuchVirtualMachineException = ALVONO.Exceptions.ComNoSuchMachineExceptio
 using AgentNoSuchVirtualMachineException = ManagementServer.Agent.Service.AgentService.NoSuchVirtualMachineFault;
 using OperationNotSupportedException = ALVONO.Exceptions.ComOperationNotSupportedException;
 using AgentOperationNotSupportedException = ManagementServer.Agent.Service.AgentService.OperationNotSupportedFault;
-using AgentProcessFailedException1 = ManagementServer.Agent.Service.AgentService.ProcessFailedFault;
 using RestoreOperationFailedException = ALVONO.Exceptions.ComRestoreOperationFailedException;
 using AgentRestoreOperationFailedException = ManagementServer.Agent.Service.AgentService.RestoreOperationFailedFault;
 using SourceEqualsTargetException = ALVONO.Exceptions.ComSourceEqualsTargetException;
@@ -2202,7 +2201,7 @@ namespace ManagementServer.Agent.Service.Client
             }
             catch (ALVONO.Exceptions.ComProcessFailedException exception)
             {
-                throw new FaultException<AgentProcessFailedException1>(new AgentProcessFailedException1()
+                throw new FaultException<AgentProcessFailedException>(new AgentProcessFailedException()
                                                                  {
                                                                      Code = exception.Code,
                                                                      Message = exception.Message
