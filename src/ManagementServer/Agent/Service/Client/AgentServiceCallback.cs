@@ -74,7 +74,7 @@ using VirtualDiskInUseException = ALVONO.Exceptions.ComVirtualDiskInUseException
 using AgentVirtualDiskInUseException = ManagementServer.Agent.Service.AgentService.VirtualDiskInUseFault;
 using ComException = ALVONO.Exceptions.ComException;
 using AgentComException = ManagementServer.Agent.Service.AgentService.BackupClientServiceComFault;
-using AgentHypervisorDoexExistsException = ManagementServer.Agent.Service.AgentService.HypervisorDoesNotExistFault;
+using AgentHypervisorDoesNotExistException = ManagementServer.Agent.Service.AgentService.HypervisorDoesNotExistFault;
 using AgentJobNotFoundException = ManagementServer.Agent.Service.AgentService.JobNotFoundFault;
 using AgentPingException = ManagementServer.Agent.Service.AgentService.FailedToConnectToHypervisorFault;
 using AgentPreconditionException = ManagementServer.Agent.Service.AgentService.PreconditionFault;
@@ -2267,7 +2267,7 @@ namespace ManagementServer.Agent.Service.Client
             catch (ALVONO.Exceptions.HypervisorDoesNotExistException exception)
             {
                 // The fault also carries the hypervisor ID, which must parse as a Guid.
-                throw new FaultException<AgentHypervisorDoexExistsException>(new AgentHypervisorDoexExistsException()
+                throw new FaultException<AgentHypervisorDoesNotExistException>(new AgentHypervisorDoesNotExistException()
                                                                                  {
                                                                                      Code = exception.Code,
                                                                                      Message = exception.Message,
