@@ -1113,21 +1113,21 @@ namespace ManagementServer.Agent.Service.Client
 
                      var vmRestorejob = restoreJob as VirtualMachineFileLevelRestoreJob;
 
-                     ALVONO.Credentials asLoggedIn;
+                     ALVONO.Credentials runAs;
 
                      if(vmRestorejob.RunAs is RunAsCurrentUser)
                      {
-                        asLoggedIn = new CredentialsAsLoggedIn();
+                        runAs = new CredentialsAsLoggedIn();
                      }
                      else if (vmRestorejob.RunAs is RunAsSpecifiedUser)
                      {
-                        asLoggedIn = new ALVONO.CredentialsAsSpecifiedUser
+                        runAs = new ALVONO.CredentialsAsSpecifiedUser
                         {
 
                             Password = ((RunAsSpecifiedUser) vmRestorejob.RunAs).Password,
                         };
                         
-                        ((ALVONO.CredentialsAsSpecifiedUser)asLoggedIn).FromDomainAndUserFormat(((RunAsSpecifiedUser)vmRestorejob.RunAs).UserName);
+                        ((ALVONO.CredentialsAsSpecifiedUser)runAs).FromDomainAndUserFormat(((RunAsSpecifiedUser)vmRestorejob.RunAs).UserName);
                      }
                      else
                      {
@@ -1145,7 +1145,7 @@ namespace ManagementServer.Agent.Service.Client
                      }
 
                      string expectedJobId = job.Restore(job.Machine.HyperVisor, vmRestorejob.Source.BackupJobId.ToStringWithoutCurlyBraces(),
-                         asLoggedIn, actAsSpecifiedUser, vmRestorejob.Destination.VirtualMachineName,
+                         runAs, actAsSpecifiedUser, vmRestorejob.Destination.VirtualMachineName,
                          restoreJob.Name, destinationStore, destinationDcName, destinationFolder);
                      // Polls without any delay until the engine reports a running job name. It
                      // gives up with a timeout exception after 3000 ms.
