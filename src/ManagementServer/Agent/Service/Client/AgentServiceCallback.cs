@@ -1539,16 +1539,14 @@ namespace ManagementServer.Agent.Service.Client
                   
                  var destination = new VirtualMachineFileLevelBackupDestination();
 
-                 var itemSfrbJob = alvonoJob as ALVONO.SFRB;
-
                  // Falls back to DestinationSummary when no destination is stored. A path that
                  // starts with "\\" is treated as a network share with device credentials, and any
                  // other path as local.
-                 string destinationSummary = itemSfrbJob.Destination;
+                 string destinationSummary = itemAlvonoJob.Destination;
 
-                 if (itemSfrbJob.Destination == null)
+                 if (itemAlvonoJob.Destination == null)
                  {
-                     destinationSummary = itemSfrbJob.DestinationSummary;
+                     destinationSummary = itemAlvonoJob.DestinationSummary;
                  }
 
 
@@ -1557,8 +1555,8 @@ namespace ManagementServer.Agent.Service.Client
                      destination.Path = new NetworkPath
                                             {
                                                 Path = destinationSummary,
-                                                UserName = itemSfrbJob.DeviceCredentials.DomainAndUser,
-                                                Password = itemSfrbJob.DeviceCredentials.Password
+                                                UserName = itemAlvonoJob.DeviceCredentials.DomainAndUser,
+                                                Password = itemAlvonoJob.DeviceCredentials.Password
                                             };
                  }
                  else
