@@ -1189,15 +1189,15 @@ namespace ManagementServer.Agent.Service.Client
             bool setInactiveStateAfter = false;
             bool sendLogs = false;
             int epochTime = 0;
-            int mapId = this.activeJobId;
+            int jobId = this.activeJobId;
             int subIndexNotUsed = 0;
-            string endTimeName = "endtime";
-            string dummy, endTimeUTC;
+            string keyName = "endtime";
+            string dummy, entryValue;
             // The active job is looked up by its start time. An empty end time means the engine
             // has no record for it, and the job is closed as failed without logs.
-            this.backupClientService.Engine.cmc_GetLogDbxEntry(ref mapId, ref subIndexNotUsed, endTimeName, out dummy, out endTimeUTC);
+            this.backupClientService.Engine.cmc_GetLogDbxEntry(ref jobId, ref subIndexNotUsed, keyName, out dummy, out entryValue);
 
-            if (endTimeUTC.Length == 0)
+            if (entryValue.Length == 0)
             {
                 ////this jobid is no longer valid
                 setInactiveStateAfter = true;
@@ -1212,26 +1212,26 @@ namespace ManagementServer.Agent.Service.Client
             {
                 // A failed parse leaves epochTime at 0, and the job is treated as still running
                 // unless a newer job has been recorded.
-                int.TryParse(endTimeUTC, out epochTime);
+                int.TryParse(entryValue, out epochTime);
             }
 
             if (epochTime > 0)
             {
                 setInactiveStateAfter = true;
-                endTimeName = "errors";
-                // endTimeUTC is reused to hold the error count. "0" below means the job succeeded,
+                keyName = "errors";
+                // entryValue is reused to hold the error count. "0" below means the job succeeded,
                 // and any warning count other than "0" marks it finished with warnings.
-                this.backupClientService.Engine.cmc_GetLogDbxEntry(ref mapId, ref subIndexNotUsed, endTimeName, out dummy, out endTimeUTC);
-                endTimeName = "warnings";
-                string endTimeWarnings;
-                this.backupClientService.Engine.cmc_GetLogDbxEntry(ref mapId, ref subIndexNotUsed, endTimeName, out dummy, out endTimeWarnings);
-                bool hasWarnings = endTimeWarnings != "0";
+                this.backupClientService.Engine.cmc_GetLogDbxEntry(ref jobId, ref subIndexNotUsed, keyName, out dummy, out entryValue);
+                keyName = "warnings";
+                string warnings;
+                this.backupClientService.Engine.cmc_GetLogDbxEntry(ref jobId, ref subIndexNotUsed, keyName, out dummy, out warnings);
+                bool hasWarnings = warnings != "0";
                 // currentJobHistoryId is restored from ActiveMapId because the Report methods and
                 // SendBackupLog send to that id and skip when it is 0.
                 this.currentJobHistoryId = this.ActiveMapId;
                 DateTime localTime = ALVONO.BackupClientService.LongToDateTime(epochTime);
 
-                if (endTimeUTC == "0")
+                if (entryValue == "0")
                 {
                     this.logger.Information(
                         $"PendingCompleted() Reporting job completed as successfully: -Handler2A- (WCF-jobID: {this.currentJobHistoryId}) with dt = {localTime}");
@@ -1268,14 +1268,14 @@ namespace ManagementServer.Agent.Service.Client
             if (sendLogs)
             {
                 ////Create the log path again
-                endTimeName = "logpath";
+                keyName = "logpath";
                 // The log base is rebuilt from the engine's entry as logpath\starttimehex, because
                 // the JobStates entry is no longer at hand.
-                this.backupClientService.Engine.cmc_GetLogDbxEntry(ref mapId, ref subIndexNotUsed, endTimeName, out dummy, out endTimeUTC);
-                string logPath = endTimeUTC;
-                endTimeName = "starttimehex";
-                this.backupClientService.Engine.cmc_GetLogDbxEntry(ref mapId, ref subIndexNotUsed, endTimeName, out dummy, out endTimeUTC);
-                string startimeHex = endTimeUTC;
+                this.backupClientService.Engine.cmc_GetLogDbxEntry(ref jobId, ref subIndexNotUsed, keyName, out dummy, out entryValue);
+                string logPath = entryValue;
+                keyName = "starttimehex";
+                this.backupClientService.Engine.cmc_GetLogDbxEntry(ref jobId, ref subIndexNotUsed, keyName, out dummy, out entryValue);
+                string startimeHex = entryValue;
                 var logpathBase = $"{logPath}\\{startimeHex}";
                 this.PrepSendLog(logpathBase);
             }
