@@ -195,7 +195,7 @@ namespace ManagementServer.Agent.Service.Client {
         void TestDeviceConnection(int deviceType, AgentDevice newDevice, ref CheckCredentialResult result);
 
         /// <summary>
-        /// User deYyped a device that exist in our database. Resolve what should be removed or updated.
+        /// User changed a device that exist in our database. Resolve what should be removed or updated.
         /// </summary>
         /// <param name="agentSettings">Configuration settings</param>
         void ProcessDeviceList(AgentSettings agentSettings);
