@@ -1205,14 +1205,14 @@ namespace ALVONO
         /// This function tests the email settings for email notifications.
         /// </summary>
         public bool TestEmail(string senderName, string senderEmailAddress, string sendTo, string sendCc, string smtpServerAddress,
-            bool smtpServerRequiresAuthentication, int smtpPort, string smtpUsername, string smtpPassword, int retires, int timeout, bool useSsl)
+            bool smtpServerRequiresAuthentication, int smtpPort, string smtpUsername, string smtpPassword, int retries, int timeout, bool useSsl)
         {
             bool result;
             try
             {
                 int outEmailResult = 0;
                 this.engine.cmc_TestEmail(senderName, senderEmailAddress, sendTo, sendCc, smtpServerAddress,
-                    smtpServerRequiresAuthentication ? 1 : 0, smtpPort, smtpUsername, smtpPassword, retires, timeout, useSsl ? 1 : 0, ref outEmailResult);
+                    smtpServerRequiresAuthentication ? 1 : 0, smtpPort, smtpUsername, smtpPassword, retries, timeout, useSsl ? 1 : 0, ref outEmailResult);
 
                 result = outEmailResult == 1;
             }

@@ -775,7 +775,7 @@ namespace ManagementServer.Agent.Service.Client
          ProcessCallBack(
             delegate
                 {
-                    return AddOrUpateJob(job,true);
+                    return AddOrUpdateJob(job,true);
                 });
 
      }
@@ -1028,7 +1028,7 @@ namespace ManagementServer.Agent.Service.Client
 
                      if (restoreJob is HyperVVirtualMachineFileLevelRestoreJob)
                      {
-                        var destinaiton = (HyperVVirtualMachineFileLevelRestoreDestination)((HyperVVirtualMachineFileLevelRestoreJob)restoreJob).Destination;
+                        var destination = (HyperVVirtualMachineFileLevelRestoreDestination)((HyperVVirtualMachineFileLevelRestoreJob)restoreJob).Destination;
 
                         VirtualMachineFileLevelRestoreSource sourceSnapshot = ((HyperVVirtualMachineFileLevelRestoreJob) restoreJob).Source;
 
@@ -1048,15 +1048,15 @@ namespace ManagementServer.Agent.Service.Client
                         machine.Path = sourceSnapshot.Path.Path;
                         machine.Name = alvonoJob.Name;
                         HyperVisor hypervisor = hypervisorFactory.CreateHyperV(configuration);
-                        hypervisor.ID = destinaiton.Hypervisor.HypervisorId.ToStringWithoutCurlyBraces();
-                        hypervisor.Address = destinaiton.Hypervisor.Address;
-                        hypervisor.User = destinaiton.Hypervisor.UserName;
-                        hypervisor.Password = destinaiton.Hypervisor.Password;
+                        hypervisor.ID = destination.Hypervisor.HypervisorId.ToStringWithoutCurlyBraces();
+                        hypervisor.Address = destination.Hypervisor.Address;
+                        hypervisor.User = destination.Hypervisor.UserName;
+                        hypervisor.Password = destination.Hypervisor.Password;
                         hypervisor.IsLocal = false;
                         machine.HyperVisor = hypervisor;
                         job.Machine = machine;
                         job.Destination = sourceSnapshot.Path.Path;
-                        destinationStore = destinaiton.VhdFolderPath;
+                        destinationStore = destination.VhdFolderPath;
                      }
                      else if (restoreJob is VMwareVirtualMachineFileLevelRestoreJob)
                      {
@@ -1252,7 +1252,7 @@ namespace ManagementServer.Agent.Service.Client
         ProcessCallBack(
          delegate()
             {
-               AddOrUpateJob(job,false);
+               AddOrUpdateJob(job,false);
                return Unit.Value;
             });
 
@@ -1413,7 +1413,7 @@ namespace ManagementServer.Agent.Service.Client
 
                          // Packs the seven-entry mask, with index 0 first, into bits 1 through 64.
                          // For example, a mask that is non-zero only at indexes 1 and 5 gives 2|32
-                         // = 34. AddOrUpateJob unpacks the bits in the same order, Sunday first.
+                         // = 34. AddOrUpdateJob unpacks the bits in the same order, Sunday first.
                          var dayOfWeek =
                              (byte)
                              (((alvonoTrigger.DayOfWeekMask[0] == 0) ? 0 : 1) |
@@ -1593,7 +1593,7 @@ namespace ManagementServer.Agent.Service.Client
      /// Builds an engine job from the contract job and adds it, or updates the job with the same
      /// ID. If the schedule step fails, the job is removed again and the error is rethrown.
      /// </summary>
-     private long AddOrUpateJob(AgentService.Job job, bool isAdd)
+     private long AddOrUpdateJob(AgentService.Job job, bool isAdd)
      {
         ALVONO.Job alvonoJob;
         Machine machine;

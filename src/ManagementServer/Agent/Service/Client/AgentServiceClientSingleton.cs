@@ -1275,8 +1275,8 @@ namespace ManagementServer.Agent.Service.Client
                 string logPath = entryValue;
                 keyName = "starttimehex";
                 this.backupClientService.Engine.cmc_GetLogDbxEntry(ref jobId, ref subIndexNotUsed, keyName, out dummy, out entryValue);
-                string startimeHex = entryValue;
-                var logpathBase = $"{logPath}\\{startimeHex}";
+                string startTimeHex = entryValue;
+                var logpathBase = $"{logPath}\\{startTimeHex}";
                 this.PrepSendLog(logpathBase);
             }
 
